@@ -1,0 +1,4 @@
+namespace GalveDex.Core.Converters
+{
+	public enum LabelStyle { Normal, TypeName, Ellipsis }
+}

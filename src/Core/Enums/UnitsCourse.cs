@@ -1,0 +1,8 @@
+namespace GalveDex.Core.Enums
+{
+	public enum UnitsCourse
+	{
+		True = 0,
+		Magnetic = 1
+	}
+}

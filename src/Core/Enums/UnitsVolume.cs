@@ -1,0 +1,8 @@
+namespace GalveDex.Core.Enums
+{
+	public enum UnitsVolume
+	{
+		Liter = 0,
+		Gallon = 1
+	}
+}

@@ -1,0 +1,25 @@
+using System.Drawing;
+using System.Xml;
+
+namespace GalveDex.Dialogs.Items
+{
+	class ComboItem : BaseItem
+	{
+		public const string xmlTag = "combobox";
+
+		public ComboItem(Dialog parent, XmlNode node, bool setDefaults)
+			: base(parent, node)
+		{
+		}
+
+		// Draws a combobox
+		protected override void OnPaint(Graphics g)
+		{
+			m_canvas.SetSurface(g);
+			m_canvas.RoundRect(Bounds, 4);
+
+			// Shows the translation when set, otherwise the item name.
+			g.DrawString(Translation ?? ItemName, TextFont, Brushes.White, Bounds);
+		}
+	}
+}
