@@ -51,6 +51,10 @@ namespace GalveDex
       if (LxMain.ShowLX9080) this.bLX9080P.Visible = this.bLX9080L.Visible = true;
       if (LxMain.ShowEC7) this.bEC7.Visible = true;
       if (LxMain.ShowEC10) this.bEC10.Visible = true;
+      // Mono sizes the auto-sized form from the panel's unconstrained width (one row of buttons),
+      // so the form takes the panel's wrapped size at its maximum width instead.
+      this.AutoSize = false;
+      this.ClientSize = this.flowLayoutPanel1.GetPreferredSize(new Size(this.flowLayoutPanel1.MaximumSize.Width, 0));
     }
 
     private void bLX8000_Click(object sender, System.EventArgs e)
