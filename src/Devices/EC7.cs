@@ -31,12 +31,12 @@ namespace GalveDex.Devices
 
 		public override Image DeviceFrame
 		{
-			get { return Resources.LXEC7; }
+			get { return Properties.Resources.LXEC7; }
 		}
 
 		public override string DefaultProfile
 		{
-			get { return Resources.deflxec7; }
+			get { return Properties.Resources.deflxec7; }
 		}
 		#endregion
 

@@ -302,5 +302,113 @@ namespace GalveDex.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx8000 {
+            get {
+                return ResourceManager.GetString("deflx8000", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx8080 {
+            get {
+                return ResourceManager.GetString("deflx8080", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9000l {
+            get {
+                return ResourceManager.GetString("deflx9000l", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9000p {
+            get {
+                return ResourceManager.GetString("deflx9000p", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9050l {
+            get {
+                return ResourceManager.GetString("deflx9050l", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9050p {
+            get {
+                return ResourceManager.GetString("deflx9050p", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9070l {
+            get {
+                return ResourceManager.GetString("deflx9070l", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9070p {
+            get {
+                return ResourceManager.GetString("deflx9070p", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9080l {
+            get {
+                return ResourceManager.GetString("deflx9080l", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflx9080p {
+            get {
+                return ResourceManager.GetString("deflx9080p", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflxec10 {
+            get {
+                return ResourceManager.GetString("deflxec10", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the default profile XML of this device.
+        /// </summary>
+        internal static string deflxec7 {
+            get {
+                return ResourceManager.GetString("deflxec7", resourceCulture);
+            }
+        }
     }
 }

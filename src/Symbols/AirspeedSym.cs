@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using GalveDex;
 using GalveDex.GUI.Drawing;
 using GalveDex.GUI.Editors;
+using RangeFormatEditor = GalveDex.GUI.Editors.RangeFormatEditor;
 using GalveDex.Core.Enums;
 using GalveDex.XML.Structure.Base;
 using GalveDex.Symbols.Base;

@@ -29,7 +29,7 @@ namespace GalveDex.Symbols
 		{
 			// The assignments below run after the device defaults, so they override any of the
 			// same properties.
-			GalveDex.XML.Structure.Device.BatterySymDefaults(this);
+			Device.BatterySymDefaults(this);
 
 			visibleProperties.Remove("FontFlags");
 			visibleProperties.Add("Outline");

@@ -236,7 +236,7 @@ namespace GalveDex.Symbols
             double curVal = this.m_bSnapCurPointer ? 2 : 2.2;
 
             m_canvas.SetSurface(g);
-            m_canvas.SetTextAlign(Enums.TextAlign.TA_CENTER | Enums.TextAlign.TA_BASELINE);
+            m_canvas.SetTextAlign(Core.Enums.TextAlign.TA_CENTER | Core.Enums.TextAlign.TA_BASELINE);
 
             // The pen colour is saved before any change so that the error cross and the final
             // restore return the caller's pen.
@@ -298,7 +298,7 @@ namespace GalveDex.Symbols
                 Region regBkLast = m_canvas.GetSurface().Clip;
                 m_canvas.GetSurface().Clip = new Region(Bounds);
                 System.Drawing.Color brushBkLast = m_canvas.GetBrushColor();
-                Enums.FontFlags txtBlkLast = m_canvas.GetTextFlags();
+                Core.Enums.FontFlags txtBlkLast = m_canvas.GetTextFlags();
 
                 // With a transparent pen, the band fills below are drawn without a visible
                 // outline.

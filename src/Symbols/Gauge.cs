@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using GalveDex.Core;
 using GalveDex.GUI.Editors;
+using RangeFormatEditor = GalveDex.GUI.Editors.RangeFormatEditor;
 
 namespace GalveDex.Symbols
 {

@@ -1298,12 +1298,12 @@ namespace GalveDex.Symbols
 					// the value switched off. Center and Nowhere draw no main label.
 					if (m_eMultiSnap != GaugeTextSnap.Nowhere && m_eMultiSnap != GaugeTextSnap.Center) {
 						bool b = m_bShowLabelText, v = m_bShowValueText;
-						CRect oldLabelBox = m_labelBox;
+						CRect mainLabelBox = m_labelBox;
 						m_bShowLabelText = true; m_bShowValueText = false;
 						m_labelBox = m_multiLabelBox;
 						PaintText(ref m_canvas, labelText, "", Globals.NODATA);
 						m_bShowLabelText = b; m_bShowValueText = v;
-						m_labelBox = oldLabelBox;
+						m_labelBox = mainLabelBox;
 					}
 					float fromX = 0.0f, fromY = 0.0f;
 					float dx, dy;

@@ -14,10 +14,8 @@ using GalveDex.GUI.Drawing;
 using GalveDex.GUI.Forms;
 using GalveDex.Language;
 using GalveDex.Symbols.Base;
-using GalveDex.Symbols.Tools.Editor;
 using GalveDex.XML.Structure;
 using GalveDex.XML.Structure.Base;
-using Font = GalveDex.Core.Font;
 
 namespace GalveDex.Symbols
 {

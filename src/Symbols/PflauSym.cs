@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using GalveDex.Core;
 using GalveDex.GUI.Drawing;
 using GalveDex.XML.Structure.Base;
-using GalveDex.Symbols.Tools.Editor;
 
 namespace GalveDex.Symbols
 {

@@ -18,7 +18,7 @@ namespace GalveDex.Symbols
 		/// time-based seed and pick the same picture.
 		/// </summary>
 		static private System.Random rand = new Random();
-		private Bitmap image = Resources.pic1;
+		private Bitmap image = Properties.Resources.pic1;
 		
 		public PicSym(PageBase parent) : base(parent, false, 0, 0, 200, 200)
 		{
@@ -28,13 +28,13 @@ namespace GalveDex.Symbols
 			switch (rand.Next(3)) //pick a random picture
 			{
 				case 0:
-					image = Resources.pic1;
+					image = Properties.Resources.pic1;
 					break;
 				case 1:
-					image = Resources.pic2;
+					image = Properties.Resources.pic2;
 					break;
 				case 2:
-					image = Resources.pic3;
+					image = Properties.Resources.pic3;
 					break;
 			}
 			MinimumSize = new Size(20, 20);

@@ -280,7 +280,7 @@ namespace GalveDex.Symbols
         {
             // The assignments below run after the device defaults and override them for the same
             // fields.
-            GalveDex.Core.Devices.Device.SideSymDefaults(this);
+            Device.SideSymDefaults(this);
 
             TextColor = Color.Black;
 

@@ -205,7 +205,7 @@ namespace GalveDex.Symbols
 			// Only the edge facing the tape is rounded on the top box, and only the outer edge on
 			// the bottom box.
 			m_canvas.RoundRectVGrad( rc.ToRectangle(), (sbyte)innerRound, (sbyte)innerRound, (sbyte)outerRound, (sbyte)outerRound,
-			   Color.FromArgb(143, Globals.COLOR_BLACK), Color.FromArgb( 207, Globals.COLOR_BLACK ) );
+			   Color.FromArgb(143, Globals.COLOR_BLACK), Color.FromArgb( 207, Globals.COLOR_BLACK ), null );
 
 			int midY = (rc.Top + rc.Bottom) >> 1;
 			if( sVal0.Length == 0 )

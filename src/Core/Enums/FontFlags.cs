@@ -22,6 +22,20 @@ namespace GalveDex.Core.Enums
         [SRDescription("FontFlags_Normal")]
         FF_NORMAL = 0,
 
+        /// <summary>
+        /// Same as FF_NORMAL.
+        /// </summary>
+        [Browsable(false)]
+        [SRDescription("FontFlags_Normal")]
+        FF_NONE = 0,
+
+        /// <summary>
+        /// Same as FF_NORMAL: no outline.
+        /// </summary>
+        [Browsable(false)]
+        [SRDescription("FontFlags_Normal")]
+        FF_NOOUTLINE = 0,
+
         [SRDescription("FontFlags_Italic")]
         FF_ITALIC = 1,
 
@@ -36,6 +50,14 @@ namespace GalveDex.Core.Enums
 
         [SRDescription("FontFlags_Smooth")]
         FF_SMOOTH = 16,
+
+        /// <summary>
+        /// Same bit as FF_SMOOTH. Smoothed text is drawn without outline, so this bit is cleared
+        /// where an outline must show.
+        /// </summary>
+        [Browsable(false)]
+        [SRDescription("FontFlags_Smooth")]
+        FF_SHADOW = 16,
 
         [SRDescription("FontFlags_Outlined2")]
         FF_OUTLINE2 = 32

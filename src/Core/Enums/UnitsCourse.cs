@@ -2,7 +2,7 @@ namespace GalveDex.Core.Enums
 {
 	public enum UnitsCourse
 	{
-		True = 0,
+		Geographic = 0,
 		Magnetic = 1
 	}
 }

@@ -59,12 +59,19 @@ namespace GalveDex.GUI.Editors.Base
 			dropDownForm.Visible = true;
 			ctl.Focus();
 			originControl.Select();
+			// Under Mono the strip still holds the mouse capture of the click that opened the
+			// drop-down, which would swallow the first click in it.
+			originControl.Owner.Capture = false;
 
 			// Blocks the caller until the drop-down is hidden, pumping messages meanwhile; the
-			// wait of up to 250 ms per pass keeps the loop from spinning.
+			// wait of up to 250 ms per pass (a short sleep where there is no user32) keeps the
+			// loop from spinning.
 			while (dropDownForm.Visible) {
 				Application.DoEvents();
-				MsgWaitForMultipleObjects(0, 0, true, 250, 255); // QS_ALLINPUT
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+					MsgWaitForMultipleObjects(0, 0, true, 250, 255); // QS_ALLINPUT
+				else
+					System.Threading.Thread.Sleep(10);
 			}
 		}
 

@@ -160,7 +160,7 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
 			flagBlink = new CheckBox {
 				Anchor = AnchorStyles.Top | AnchorStyles.Right,
 				Appearance = Appearance.Button,
-				Image = Resources.tinywarn,
+				Image = Properties.Resources.tinywarn,
 				Location = new Point(98, -1),
 				Size = new Size(23, 23),
 				UseVisualStyleBackColor = true,

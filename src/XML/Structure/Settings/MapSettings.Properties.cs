@@ -17,7 +17,6 @@ using GalveDex.GUI.Editors.ColorEditor;
 using GalveDex.Resources;
 
 using System.ComponentModel;
-using TypeConverter = System.ComponentModel.TypeConverterAttribute;
 
 #endregion
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using GalveDex.Core;
+using GalveDex.Core.Enums;
 
 namespace GalveDex.XML.Structure.Settings
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using GalveDex.Core;
 using GalveDex.Core.Converters;
-using GalveDex.Core.Enums.Units;
+using static GalveDex.Core.Enums.Units;
 using System.Xml;
 using System.Xml.XPath;
 using System.Drawing.Design;

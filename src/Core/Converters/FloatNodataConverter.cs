@@ -1,0 +1,28 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+
+namespace GalveDex.Core.Converters
+{
+	/// <summary>
+	/// Float converter that shows Globals.NODATA as Globals.csNA ("---"). That text, or an empty
+	/// one, is read back as NODATA.
+	/// </summary>
+	public class FloatNodataConverter : SingleConverter
+	{
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+		{
+			if (value is float && (float)value == Globals.NODATA && destinationType == typeof(string))
+				return Globals.csNA;
+			return base.ConvertTo(context, culture, value, destinationType);
+		}
+
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			string s = value as string;
+			if (s != null && (s.Trim().Length == 0 || s.Trim() == Globals.csNA))
+				return (float)Globals.NODATA;
+			return base.ConvertFrom(context, culture, value);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace GalveDex.Symbols
+{
+	/// <summary>
+	/// Direction the side view looks along. Stored in XML by number ("dirsrc").
+	/// </summary>
+	public enum SideViewDirection
+	{
+		PlaneCrs = 0
+	}
+}
