@@ -1,13 +1,19 @@
 namespace GalveDex
 {
 	using System;
+	using System.Collections;
+	using System.IO;
 	using System.Windows.Forms;
 	using GalveDex.Core;
-	using GalveDex.Core.Enums;
+	using GalveDex.Core.Converters;
+	using GalveDex.GUI;
+	using GalveDex.Language;
+	using GalveDex.XML;
+	using GalveDex.XML.Structure;
 
 	/// <summary>
-	/// The main window. Its menu starts every job; the editors of the open document are hosted in
-	/// its client area.
+	/// The main window. Its menu starts every job; the editor of the open document fills its
+	/// client area.
 	/// </summary>
 	public class LxMain : Form
 	{
@@ -20,23 +26,221 @@ namespace GalveDex
 		public static bool ShowLX9080 { get; set; }
 
 		private const string GeometrySetting = "MainWindowGeometry";
+		private const int RecentFilesCount = 8;
+		private const string ProfileFilter = "Profile files (*.prf)|*.prf|All files (*.*)|*.*";
 
 		private MenuStrip mainMenu;
 		private ToolStripMenuItem menuFile;
 		private ToolStripMenuItem menuNewProfile;
+		private ToolStripMenuItem menuOpen;
+		private ToolStripMenuItem menuSave;
+		private ToolStripMenuItem menuSaveAs;
+		private ToolStripMenuItem menuExport;
+		private ToolStripMenuItem menuRecent;
 		private ToolStripMenuItem menuExit;
 		private ToolStripMenuItem menuHelp;
 		private ToolStripMenuItem menuAbout;
+		private Panel editorPanel;
+
+		private EditorControl editor;
+		private ArrayList recentFiles;
 
 		/// <summary>
-		/// The device picked in the last File > New profile... dialog.
+		/// The editor of the open document, or null.
 		/// </summary>
-		public LXDeviceType SelectedDevice { get; private set; }
+		public EditorControl Editor
+		{
+			get { return editor; }
+		}
 
 		public LxMain()
 		{
 			InitializeComponent();
 			SettingsHelper.ApplyGeometry(GeometrySetting, this);
+			recentFiles = SettingsHelper.ReadRecentFilesList() ?? new ArrayList();
+			UpdateRecentMenu();
+			UpdateTitle();
+		}
+
+		#region Documents
+		/// <summary>
+		/// Puts an editor into the window in place of the previous one.
+		/// </summary>
+		public void ShowEditor(EditorControl newEditor)
+		{
+			if (editor != null)
+			{
+				editor.Deactivate();
+				editor.FileChanged -= new EventHandler(editor_FileChanged);
+				editorPanel.Controls.Remove(editor);
+				editor.Dispose();
+			}
+			editor = newEditor;
+			if (editor != null)
+			{
+				editor.Dock = DockStyle.Fill;
+				editor.FileChanged += new EventHandler(editor_FileChanged);
+				editorPanel.Controls.Add(editor);
+				editor.Activate();
+			}
+			UpdateTitle();
+		}
+
+		void editor_FileChanged(object sender, EventArgs e)
+		{
+			UpdateTitle();
+		}
+
+		/// <summary>
+		/// "GalveDex - file[*] - device", with "untitled" for a document never saved.
+		/// </summary>
+		void UpdateTitle()
+		{
+			string title = "GalveDex";
+			bool hasDocument = editor != null;
+			if (hasDocument)
+			{
+				string file = string.IsNullOrEmpty(editor.CurrentFile) ? "untitled" : Path.GetFileName(editor.CurrentFile);
+				title += " - " + file + (editor.Changed ? "*" : "") + " - " + EnumDescConverter.GetEnumDescription(editor.Device);
+			}
+			Text = title;
+			menuSave.Enabled = menuSaveAs.Enabled = menuExport.Enabled = hasDocument;
+		}
+
+		/// <summary>
+		/// Asks to save a changed document. False means the user cancelled, or the save failed.
+		/// </summary>
+		public bool AskToSave()
+		{
+			if (editor == null || !editor.Changed) return true;
+			switch (MessageBox.Show(this, "Save the changes to " + (string.IsNullOrEmpty(editor.CurrentFile) ? "untitled" : Path.GetFileName(editor.CurrentFile)) + "?", "GalveDex", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+			{
+				case DialogResult.Yes: return Save(false);
+				case DialogResult.No: return true;
+				default: return false;
+			}
+		}
+
+		/// <summary>
+		/// A new profile for the device the user picks, from the device's default profile.
+		/// </summary>
+		public void NewProfile()
+		{
+			if (!AskToSave()) return;
+			using (DeviceSelector selector = new DeviceSelector())
+			{
+				if (selector.ShowDialog(this) != DialogResult.OK) return;
+				Profile profile = XmlTool.LoadDefaultProfile(selector.SelectedDevice);
+				if (profile != null) ShowEditor(new ProfileEditor(profile));
+			}
+		}
+
+		/// <summary>
+		/// Opens a profile file; the device comes from the file.
+		/// </summary>
+		public void OpenFile(string fileName)
+		{
+			if (!AskToSave()) return;
+			try
+			{
+				Profile profile = XmlTool.Deserialize(fileName);
+				ProfileEditor profileEditor = new ProfileEditor(profile);
+				profileEditor.CurrentFile = fileName;
+				ShowEditor(profileEditor);
+				AddRecentFile(fileName);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, Lang.GetString("SR__Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+		}
+
+		/// <summary>
+		/// Saves the document to its file, or asks for one first (always with saveAs).
+		/// </summary>
+		public bool Save(bool saveAs)
+		{
+			if (editor == null) return false;
+			string fileName = editor.CurrentFile;
+			if (saveAs || string.IsNullOrEmpty(fileName))
+			{
+				using (SaveFileDialog dialog = new SaveFileDialog())
+				{
+					dialog.Filter = ProfileFilter;
+					if (dialog.ShowDialog(this) != DialogResult.OK) return false;
+					fileName = dialog.FileName;
+				}
+			}
+			return SaveTo(fileName);
+		}
+
+		/// <summary>
+		/// Writes the document to a file and makes it the document's file.
+		/// </summary>
+		public bool SaveTo(string fileName)
+		{
+			try
+			{
+				ProfileEditor profileEditor = editor as ProfileEditor;
+				if (profileEditor != null) XmlTool.Serialize(profileEditor.CurrentProfile, fileName);
+				editor.CurrentFile = fileName;
+				editor.Changed = false;
+				AddRecentFile(fileName);
+				return true;
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, Lang.GetString("SR__Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
+		}
+
+		void ExportXml()
+		{
+			ProfileEditor profileEditor = editor as ProfileEditor;
+			if (profileEditor == null) return;
+			using (SaveFileDialog dialog = new SaveFileDialog())
+			{
+				dialog.Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*";
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+					XmlTool.XmlSerialize(dialog.FileName, profileEditor.CurrentProfile);
+			}
+		}
+		#endregion
+
+		#region Recent files
+		void AddRecentFile(string fileName)
+		{
+			recentFiles.Remove(fileName);
+			recentFiles.Insert(0, fileName);
+			while (recentFiles.Count > RecentFilesCount) recentFiles.RemoveAt(recentFiles.Count - 1);
+			SettingsHelper.SaveRecentFilesList(recentFiles);
+			UpdateRecentMenu();
+		}
+
+		void UpdateRecentMenu()
+		{
+			menuRecent.DropDownItems.Clear();
+			foreach (string fileName in recentFiles)
+			{
+				ToolStripMenuItem item = new ToolStripMenuItem(fileName);
+				item.Click += new EventHandler(menuRecentFile_Click);
+				menuRecent.DropDownItems.Add(item);
+			}
+			menuRecent.Enabled = recentFiles.Count > 0;
+		}
+
+		void menuRecentFile_Click(object sender, EventArgs e)
+		{
+			OpenFile(((ToolStripMenuItem)sender).Text);
+		}
+		#endregion
+
+		#region Menu handlers
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (!AskToSave()) e.Cancel = true;
+			base.OnFormClosing(e);
 		}
 
 		protected override void OnFormClosed(FormClosedEventArgs e)
@@ -47,11 +251,31 @@ namespace GalveDex
 
 		private void menuNewProfile_Click(object sender, EventArgs e)
 		{
-			using (DeviceSelector selector = new DeviceSelector())
+			NewProfile();
+		}
+
+		private void menuOpen_Click(object sender, EventArgs e)
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog())
 			{
-				if (selector.ShowDialog(this) != DialogResult.OK) return;
-				SelectedDevice = selector.SelectedDevice;
+				dialog.Filter = ProfileFilter;
+				if (dialog.ShowDialog(this) == DialogResult.OK) OpenFile(dialog.FileName);
 			}
+		}
+
+		private void menuSave_Click(object sender, EventArgs e)
+		{
+			Save(false);
+		}
+
+		private void menuSaveAs_Click(object sender, EventArgs e)
+		{
+			Save(true);
+		}
+
+		private void menuExport_Click(object sender, EventArgs e)
+		{
+			ExportXml();
 		}
 
 		private void menuExit_Click(object sender, EventArgs e)
@@ -63,6 +287,7 @@ namespace GalveDex
 		{
 			new AboutBox().Show();
 		}
+		#endregion
 
 		#region Designer generated code
 
@@ -71,22 +296,53 @@ namespace GalveDex
 			this.mainMenu = new MenuStrip();
 			this.menuFile = new ToolStripMenuItem();
 			this.menuNewProfile = new ToolStripMenuItem();
+			this.menuOpen = new ToolStripMenuItem();
+			this.menuSave = new ToolStripMenuItem();
+			this.menuSaveAs = new ToolStripMenuItem();
+			this.menuExport = new ToolStripMenuItem();
+			this.menuRecent = new ToolStripMenuItem();
 			this.menuExit = new ToolStripMenuItem();
 			this.menuHelp = new ToolStripMenuItem();
 			this.menuAbout = new ToolStripMenuItem();
+			this.editorPanel = new Panel();
 			this.mainMenu.SuspendLayout();
 			this.SuspendLayout();
 			// mainMenu
 			this.mainMenu.Items.AddRange(new ToolStripItem[] { this.menuFile, this.menuHelp });
 			this.mainMenu.Name = "mainMenu";
 			// menuFile
-			this.menuFile.DropDownItems.AddRange(new ToolStripItem[] { this.menuNewProfile, new ToolStripSeparator(), this.menuExit });
+			this.menuFile.DropDownItems.AddRange(new ToolStripItem[] {
+				this.menuNewProfile, this.menuOpen, new ToolStripSeparator(),
+				this.menuSave, this.menuSaveAs, this.menuExport, new ToolStripSeparator(),
+				this.menuRecent, new ToolStripSeparator(), this.menuExit });
 			this.menuFile.Name = "menuFile";
 			this.menuFile.Text = "&File";
 			// menuNewProfile
 			this.menuNewProfile.Name = "menuNewProfile";
 			this.menuNewProfile.Text = "&New profile...";
+			this.menuNewProfile.ShortcutKeys = Keys.Control | Keys.N;
 			this.menuNewProfile.Click += new EventHandler(this.menuNewProfile_Click);
+			// menuOpen
+			this.menuOpen.Name = "menuOpen";
+			this.menuOpen.Text = "&Open...";
+			this.menuOpen.ShortcutKeys = Keys.Control | Keys.O;
+			this.menuOpen.Click += new EventHandler(this.menuOpen_Click);
+			// menuSave
+			this.menuSave.Name = "menuSave";
+			this.menuSave.Text = "&Save";
+			this.menuSave.ShortcutKeys = Keys.Control | Keys.S;
+			this.menuSave.Click += new EventHandler(this.menuSave_Click);
+			// menuSaveAs
+			this.menuSaveAs.Name = "menuSaveAs";
+			this.menuSaveAs.Text = "Save &as...";
+			this.menuSaveAs.Click += new EventHandler(this.menuSaveAs_Click);
+			// menuExport
+			this.menuExport.Name = "menuExport";
+			this.menuExport.Text = "&Export XML...";
+			this.menuExport.Click += new EventHandler(this.menuExport_Click);
+			// menuRecent
+			this.menuRecent.Name = "menuRecent";
+			this.menuRecent.Text = "&Recent files";
 			// menuExit
 			this.menuExit.Name = "menuExit";
 			this.menuExit.Text = "E&xit";
@@ -99,8 +355,12 @@ namespace GalveDex
 			this.menuAbout.Name = "menuAbout";
 			this.menuAbout.Text = "&About...";
 			this.menuAbout.Click += new EventHandler(this.menuAbout_Click);
+			// editorPanel
+			this.editorPanel.Dock = DockStyle.Fill;
+			this.editorPanel.Name = "editorPanel";
 			// LxMain
 			this.ClientSize = new System.Drawing.Size(1024, 700);
+			this.Controls.Add(this.editorPanel);
 			this.Controls.Add(this.mainMenu);
 			this.MainMenuStrip = this.mainMenu;
 			this.Name = "LxMain";

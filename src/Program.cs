@@ -3,6 +3,7 @@ namespace GalveDex
 	using System;
 	using System.Windows.Forms;
 	using GalveDex.Core;
+	using GalveDex.GUI;
 
 	static class Program
 	{
@@ -15,6 +16,7 @@ namespace GalveDex
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			LXFontLoader.Load();
+			Application.AddMessageFilter(new InterceptMouse());
 			Application.Run(new LxMain());
 		}
 	}

@@ -69,12 +69,29 @@ namespace GalveDex.GUI {
             
             // Same offset as the region, so painted handles line up with it.
             e.Graphics.TranslateTransform(-selection.Item.Bounds.X + selection.handleSize, -selection.Item.Bounds.Y + selection.handleSize);
+
+            // Mono keeps child windows rectangular and only clips painting to Region, so the
+            // tracker would hide the item under it: the panel beneath is painted over the whole
+            // tracker first, as TPanel paints it (where Region shapes the window, it is cut away).
+            TPanel panel = selection.Item.Parent;
+            if (panel != null) {
+                e.Graphics.ResetClip();
+                GraphicsState state = e.Graphics.Save();
+                using (SolidBrush back = new SolidBrush(panel.BackColor))
+                    e.Graphics.FillRectangle(back, new Rectangle(Point.Empty, panel.Size));
+                foreach (TControl ctl in panel.Controls)
+                    ctl.Paint(e.Graphics);
+                if (panel.Overlay != null && panel.Overlay.Visible)
+                    panel.Overlay.Paint(e.Graphics);
+                e.Graphics.Restore(state);
+                selection.Draw(e.Graphics);
+            }
             selection.DrawHandles(e.Graphics, false);
         }
         
         protected override void OnMouseDown(MouseEventArgs e) {
             if (selection.Item == null) {
-                base.OnMouseUp(e);
+                base.OnMouseDown(e);
                 RefreshControl(); return;
             }
             
@@ -99,7 +116,7 @@ namespace GalveDex.GUI {
         
         protected override void OnMouseMove(MouseEventArgs e) {
             if (selection.Item == null) {
-                base.OnMouseUp(e);
+                base.OnMouseMove(e);
                 RefreshControl(); return;
             }
             

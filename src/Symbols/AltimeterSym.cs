@@ -152,17 +152,17 @@ namespace GalveDex.Symbols {
 			// rotation.
 			Matrix orgTrans = g.Transform;
 
-			g.RotateTransform(ts * 0.017453292f);
+			g.RotateTransform(ts);
 			g.DrawPolygon(new Pen(brushColor, 0.75f), ptAltiL);
 			g.FillPolygon(new SolidBrush(penColor), ptAltiL);
 			g.Transform = orgTrans;
 
-			g.RotateTransform(tm * 0.017453292f);
+			g.RotateTransform(tm);
 			g.DrawPolygon(new Pen(brushColor, 0.75f), ptAltiS);
 			g.FillPolygon(new SolidBrush(penColor), ptAltiS);
 			g.Transform = orgTrans;
 
-			g.RotateTransform(th * 0.017453292f);
+			g.RotateTransform(th);
 			g.DrawPolygon(new Pen(brushColor, 0.75f), ptAltiM);
 			g.FillPolygon(new SolidBrush(penColor), ptAltiM);
 

@@ -10,9 +10,10 @@ namespace GalveDex.Symbols
 	/// <summary>
 	/// Tick marks, tick labels and a scale line drawn along an arc or a bar. Ticks lie at the
 	/// multiples of tickDistance × 10^-tickDecimals, so 5 with two decimals gives a tick every
-	/// 0.05. Every textPeriod-th multiple gets a label (0 shows none). Offsets and sizes are pixels
-	/// from the scale's base line: outward on an arc, down on a horizontal and right on a vertical
-	/// bar. Labels use the canvas font and text colour.
+	/// 0.05. Every textPeriod-th multiple gets a label (0 shows none). Offsets are pixels from the
+	/// scale's base line, outward on an arc, down on a horizontal and right on a vertical bar; a
+	/// tick is centered on its offset, so tickOffset = -tickSize / 2 makes it end on the base line.
+	/// Labels use the canvas font and text colour.
 	/// </summary>
 	[Serializable]
 	public class GaugeMarkers
@@ -24,8 +25,13 @@ namespace GalveDex.Symbols
 		public sbyte tickOffset, lineOffset;
 		public bool lineShow;
 
+		public GaugeMarkers()
+		{
+			Init();
+		}
+
 		/// <summary>
-		/// Sets the defaults of a gauge symbol's markers.
+		/// Sets the defaults: no ticks (tickDistance 0), no labels and no line.
 		/// </summary>
 		public void Init()
 		{
@@ -34,8 +40,8 @@ namespace GalveDex.Symbols
 			tickDecimals = 0;
 			textOffset = 0;
 			tickSize = 6;
-			tickDistance = 10;
-			tickOffset = -3;
+			tickDistance = 0;
+			tickOffset = 0;
 			lineOffset = 0;
 			lineShow = false;
 		}
@@ -127,7 +133,7 @@ namespace GalveDex.Symbols
 				double sin = Math.Sin(a), cos = -Math.Cos(a);
 				if (tickSize > 0)
 				{
-					int r0 = radius + tickOffset, r1 = r0 + tickSize;
+					int r0 = radius + tickOffset - tickSize / 2, r1 = r0 + tickSize;
 					c.MoveTo(center.X + (int)Math.Round(sin * r0), center.Y + (int)Math.Round(cos * r0));
 					c.LineTo(center.X + (int)Math.Round(sin * r1), center.Y + (int)Math.Round(cos * r1));
 				}
@@ -166,8 +172,9 @@ namespace GalveDex.Symbols
 				int x = x0 + (int)Math.Round(pos * pxPerUnit);
 				if (tickSize > 0)
 				{
-					c.MoveTo(x, yi + tickOffset);
-					c.LineTo(x, yi + tickOffset + tickSize);
+					int t0 = yi + tickOffset - tickSize / 2;
+					c.MoveTo(x, t0);
+					c.LineTo(x, t0 + tickSize);
 				}
 				if (labelled)
 					DrawLabel(c, x, y + textOffset, value);
@@ -201,8 +208,9 @@ namespace GalveDex.Symbols
 				int y = y1 - (int)Math.Round(pos * pxPerUnit);
 				if (tickSize > 0)
 				{
-					c.MoveTo(xi + tickOffset, y);
-					c.LineTo(xi + tickOffset + tickSize, y);
+					int t0 = xi + tickOffset - tickSize / 2;
+					c.MoveTo(t0, y);
+					c.LineTo(t0 + tickSize, y);
 				}
 				if (labelled)
 					DrawLabel(c, x + textOffset, y, value);

@@ -126,7 +126,7 @@ namespace GalveDex.Symbols
 
             set
             {
-                if (SetProperty("TerrainBrush", ref m_fillTerrain.m_pen, value))
+                if (SetProperty("TerrainBorder", ref m_fillTerrain.m_pen, value))
                     m_image = null;
             }
         }

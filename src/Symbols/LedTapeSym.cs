@@ -154,7 +154,7 @@ namespace GalveDex.Symbols
 			ReadBaseAttr( reader );
 	        ReadColorAttr( reader );
 
-	        m_mode = Core.Tools.ReadEnumAttrDef( reader, "mode", m_mode );
+	        Mode = Core.Tools.ReadEnumAttrDef( reader, "mode", m_mode );
 	        m_minSpd = Core.Tools.ReadFloatAttrDef( reader, "smin", m_minSpd );
 	        m_maxSpd = Core.Tools.ReadFloatAttrDef( reader, "smax", m_maxSpd );
 	        m_minG = Core.Tools.ReadFloatAttrDef( reader, "gmin", m_minG );

@@ -293,7 +293,7 @@ namespace GalveDex.Symbols
 				writer.WriteAttributeString( "leftaligned", Tools.ConvertToInt( LeftAligned ).ToString() );
 			writer.WriteAttributeString( "rounded", Tools.ConvertToInt( m_bRoundCorners ).ToString() );
 			writer.WriteAttributeString( "cfsize", m_counterFont.FontSize.ToString() );
-			writer.WriteAttributeString( "cfflags", m_counterFont.FontFlags.ToString() );
+			writer.WriteAttributeString( "cfflags", ((uint)m_counterFont.FontFlags).ToString() );
 			writer.WriteAttributeString( "cfcolor", Tools.ConvertToHex( m_counterFont.Color ) );
 
 			// boxes

@@ -372,7 +372,6 @@ namespace GalveDex.XML
 
 					stream.SetLength(stream.Position);
 					bw.Flush();
-					bw.Close();
 				}
 			}
 			catch (Exception ex)
@@ -416,12 +415,12 @@ namespace GalveDex.XML
 						stream.Position = 0;
 
 						Stream stream2 = new MemoryStream();
-						TextReader xml = new StreamReader(stream, Encoding.UTF7);
+						TextReader xml = new StreamReader(stream, Encoding.GetEncoding(28591));
 						BinaryWriter bw = new BinaryWriter(stream2);
 
 						string line;
 
-						while ((line = xml.ReadLine()) != null)
+						if ((line = xml.ReadToEnd()) != null)
 						{
 							if (line.Contains("files>"))
 							{

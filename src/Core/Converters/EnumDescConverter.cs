@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
@@ -41,7 +42,7 @@ namespace GalveDex.Core.Converters
 						return base.ConvertFrom(context, culture, value);
 					// Several parts are flag members, which are combined.
 					result = (result == null) ? fi.GetValue(null) :
-						Enum.ToObject(type, Convert.ToUInt64(result) | Convert.ToUInt64(fi.GetValue(null)));
+						Enum.ToObject(type, ToBits(result) | ToBits(fi.GetValue(null)));
 				}
 				return result;
 			}
@@ -54,16 +55,42 @@ namespace GalveDex.Core.Converters
 		/// </summary>
 		public static string GetEnumDescription(Enum value)
 		{
-			string name = value.ToString();
+			Type t = value.GetType();
+			string name = Enum.GetName(t, value);
+			if (name != null)
+				return GetDescription(t.GetField(name));
+			if (!t.IsDefined(typeof(FlagsAttribute), false))
+				return value.ToString();
+
+			// A flag combination: the texts of the non-zero members it contains, each value once
+			// (members sharing a value are aliases).
+			ulong bits = ToBits(value);
+			List<ulong> seen = new List<ulong>();
 			string res = null;
-			foreach (string part in name.Split(','))
+			foreach (FieldInfo fi in t.GetFields(BindingFlags.Public | BindingFlags.Static))
 			{
-				FieldInfo fi = value.GetType().GetField(part.Trim());
-				if (fi == null)
-					return name;
-				res = (res == null) ? GetDescription(fi) : res + ", " + GetDescription(fi);
+				ulong fv = ToBits(fi.GetValue(null));
+				if (fv != 0 && (bits & fv) == fv && !seen.Contains(fv))
+				{
+					seen.Add(fv);
+					res = (res == null) ? GetDescription(fi) : res + ", " + GetDescription(fi);
+				}
 			}
-			return res;
+			return res ?? value.ToString();
+		}
+
+		private static ulong ToBits(object value)
+		{
+			switch (Convert.GetTypeCode(value))
+			{
+				case TypeCode.SByte:
+				case TypeCode.Int16:
+				case TypeCode.Int32:
+				case TypeCode.Int64:
+					return unchecked((ulong)Convert.ToInt64(value));
+				default:
+					return Convert.ToUInt64(value);
+			}
 		}
 
 		private static string GetDescription(FieldInfo fi)

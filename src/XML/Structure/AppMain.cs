@@ -10,7 +10,6 @@ namespace GalveDex.XML.Structure
     /// The application of a profile: every mode of the device, in the order they are shown and
     /// written, and the home mode.
     /// </summary>
-    [Serializable]
     public class AppMain
     {
         #region Private fields

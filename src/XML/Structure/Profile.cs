@@ -28,7 +28,6 @@ namespace GalveDex.XML.Structure
     /// <summary>
     /// A profile of a device: its settings, its modes with their pages and the files it carries.
     /// </summary>
-    [Serializable]
     public class Profile
     {
         #region Private fields

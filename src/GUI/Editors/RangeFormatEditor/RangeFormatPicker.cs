@@ -83,9 +83,11 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
         {
             // Must be set before SetFormat, because BuildUI passes it to every RangeColor.
             allowedFlags = flags;
+            // Also before SetFormat, which enables Remove from it.
+            canBeEmpty = allowEmpty;
             SetFormat(format,true);
-            // canBeEmpty is assigned here. When empty input is not allowed and the format yields
-            // no ranges, a default format is loaded.
+            // When empty input is not allowed and the format yields no ranges, a default format
+            // is loaded.
             if (!(canBeEmpty = allowEmpty))
                 if (m_ranges.GetSize() == 0) SetFormat("0 1",true);
             cmbUnit.Items.Clear();

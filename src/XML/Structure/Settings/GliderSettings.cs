@@ -91,7 +91,7 @@ namespace GalveDex.XML.Structure.Settings
 			// Names longer than 14 characters are cut to 14 before the list lookup, so list names
 			// must match that cut form.
 			set{
-				if (value == null) value = "";
+				if (value == null) polar.GliderType = "";
 				else if (value.Length > 14)
 					polar.GliderType = value.Substring(0, 14);
 				else

@@ -258,7 +258,7 @@ namespace GalveDex.XML.Structure.Settings
 			zc[(int)MapElement.Power].zoom = 100000;
 			zc[(int)MapElement.Power].fill.Init(Globals.COLOR_LIGHTGRAY, 1, ePenStyle.Solid);
 			zc[(int)MapElement.MinorForest].zoom = 100000;
-			zc[(int)MapElement.MinorForest].fill.Init(Color.FromArgb(107, 140, 85, 76), 1, ePenStyle.Solid);
+			zc[(int)MapElement.MinorForest].fill.Init(Color.FromArgb(76, 107, 140, 85), 1, ePenStyle.Solid);
 			zc[(int)MapElement.MinorField].zoom = 100000;
 			zc[(int)MapElement.MinorField].fill.Init(Color.FromArgb(112, 90, 56), 1, ePenStyle.Solid);
 			zc[(int)MapElement.MinorGrass].zoom = 100000;
@@ -935,7 +935,7 @@ namespace GalveDex.XML.Structure.Settings
 			SettingsBase.WriteInt(e, "autozoommin", autoZoomMin);
 			SettingsBase.WriteInt(e, "zoomstyle", (int)zoomStyle);
 			SettingsBase.WriteInt(e, "labelzoom", MapLabelZoom);
-			SettingsBase.WriteInt(e, "fltlen", FltLen);
+			SettingsBase.WriteInt(e, "fltlen", fltLen);
 			SettingsBase.WriteBool(e, "zoomtarget", UseZoomToTarget);
 			//
 			SettingsBase.WriteBool(e, "showmap", ShowMap);
@@ -1008,9 +1008,9 @@ namespace GalveDex.XML.Structure.Settings
 			//
 			e.WriteStartElement("thermal");
 			SettingsBase.WriteInt(e, "thermalmode", (int)ThermalMode);
-			SettingsBase.WriteDouble(e, "thermalangle", ThermalAngle);
+			SettingsBase.WriteDouble(e, "thermalangle", thermalAngle);
 			SettingsBase.WriteInt(e, "circlingzoom", ThermalZoom);
-			SettingsBase.WriteInt(e, "thfltlen", ThermalFltLen);
+			SettingsBase.WriteInt(e, "thfltlen", thermalFltLen);
 			SettingsBase.WriteBool(e, "switchthermal", switchToThermalPg);
 			SettingsBase.WriteInt(e, "thermalcolor", (int)ThermalColor);
 			SettingsBase.WriteFill(e, "thermalfill", thermalFill);
@@ -1624,13 +1624,13 @@ namespace GalveDex.XML.Structure.Settings
 			set { thermalZoom = Math.Min(Math.Max(500, value), 10000); }
 		}
 		/// <summary>
-		/// Stored in radians, shown in whole degrees, and the getter truncates. Input is clamped to
-		/// 10..270 degrees first, so 300 stores about 4.712 rad, which is 270 degrees.
+		/// Stored in radians, shown in whole degrees, rounded. Input is clamped to 10..270 degrees
+		/// first, so 300 stores about 4.712 rad, which is 270 degrees.
 		/// </summary>
 		[Category("Thermal mode"), DisplayName("Switch angle")]
 		public int ThermalAngle
 		{
-			get { return (int)(57.2957795130823 * thermalAngle); }
+			get { return (int)Math.Round(57.2957795130823 * thermalAngle); }
 			set { thermalAngle = (float)(0.0174532925199433 * Math.Min(Math.Max(10, value), 270)); }
 		}
 		[DisplayName("Method"), Category("Thermal mode")]
@@ -1903,7 +1903,7 @@ namespace GalveDex.XML.Structure.Settings
 		public bool ShowRainRadar { get => m_bShowRainRadar; set => m_bShowRainRadar = value; }
 		// [0%, 100%]
 		[DisplayName("Opacity [%]"), Category("Rain Radar")]
-		public int RainOpacity { get => 255 - (m_iRainOpacity * 100 / 255); set => m_iRainOpacity = 255 - (Math.Min(Math.Max(0, value), 100) * 255 / 100); }
+		public int RainOpacity { get => 100 - (m_iRainOpacity * 100 / 255); set => m_iRainOpacity = 255 - (Math.Min(Math.Max(0, value), 100) * 255 / 100); }
 		// [0m, 200000m]
 		[DisplayName("Min. zoom [m]"), Category("Rain Radar")]
 		public int RainMinDist { get => m_iRainMinDist; set => m_iRainMinDist = Math.Min(Math.Max(0, value), 200 * 1000); }

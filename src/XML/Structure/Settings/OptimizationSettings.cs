@@ -36,7 +36,7 @@ namespace GalveDex.XML.Structure.Settings
 		public double FaiDist
 		{
 			get{ return faiDist;}
-			set{ faiDist = Math.Min(Math.Max(value, 300), 1000);}
+			set{ faiDist = Math.Min(Math.Max(value, 300*1000), 1000*1000);}
 		}
 	
 		double fac28;
@@ -150,9 +150,9 @@ namespace GalveDex.XML.Structure.Settings
 			e.WriteStartElement( "optimization" );
 				WriteInt( e, "legs", this.OptLegs );
 				WriteDouble( e, "faidist", this.FaiDist );
-				WriteDouble( e, "fac28", this.Fac28 );
-				WriteDouble( e, "fac25", this.Fac25 );
-				WriteDouble( e, "fac45", this.Fac45 );
+				WriteDouble( e, "fac28", this.fac28 );
+				WriteDouble( e, "fac25", this.fac25 );
+				WriteDouble( e, "fac45", this.fac45 );
 				WriteInt( e, "glideratio", this.GlideRatioSeconds );
 				WriteBool( e, "resetopt", this.OptReset );
 				this.SaveOthers( e );

@@ -278,10 +278,10 @@ namespace GalveDex.XML.Structure.Settings
                         w.LabelTwo = (WpLabel)val;
                     ReadBoolAttr(nav, "clr", ref w.colorizeLabel);
                     ReadBoolAttr(nav, "single", ref w.singleLineLabel);
-
-                    if (!nav.MoveToNext())
-                        break;
                 }
+
+                if (!nav.MoveToNext())
+                    break;
 
             }
             nav.MoveToParent();
@@ -445,6 +445,7 @@ namespace GalveDex.XML.Structure.Settings
             WriteDoubleAttr(w, "a1", oz.a1);
             WriteDoubleAttr(w, "a2", oz.a2);
             WriteDoubleAttr(w, "a12", oz.a12);
+            WriteDoubleAttr(w, "elev", oz.elev);
             w.WriteEndElement();
         }
         public static void WriteZoomColor(XmlWriter w, string tag, ZoomColor c)
@@ -460,7 +461,7 @@ namespace GalveDex.XML.Structure.Settings
         {
             w.WriteStartElement(tag);
             w.WriteAttributeString("zoom", ws.Zoom.ToString());
-            w.WriteAttributeString("len", ws.Len.ToString());
+            w.WriteAttributeString("len", ((int)ws.Len).ToString());
             w.WriteAttributeString("lb1", ((int)ws.LabelOne).ToString());
             w.WriteAttributeString("lb2", ((int)ws.LabelTwo).ToString());
             w.WriteAttributeString("clr", ws.ColorizeLabel ? "1" : "0");
@@ -740,7 +741,18 @@ namespace GalveDex.XML.Structure.Settings
         }
         public override void Save(XmlWriter writer)
         {
-
+            writer.WriteStartElement("display");
+            WriteBool(writer, "auto", AutoBrightness);
+            WriteBool(writer, "autop", AutoPeripheralBrightness);
+            WriteInt(writer, "fadein", FadeIn);
+            WriteInt(writer, "fadeout", FadeOut);
+            writer.WriteStartElement("brightness");
+            WriteIntAttr(writer, "val", Brightness);
+            WriteIntAttr(writer, "night", NightBright);
+            WriteIntAttr(writer, "min", MinAutoBrightness);
+            WriteIntAttr(writer, "max", MaxAutoBrightness);
+            writer.WriteEndElement();
+            writer.WriteEndElement();
         }
 
     }

@@ -751,9 +751,9 @@ namespace GalveDex.XML.Structure.Settings {
       WriteInt(e, "scaudio", scAudio);
       WriteInt(e, "audio", audio);
       WriteInt(e, "audiosc", audioSc);
-      WriteInt(e, "freqneg", AudioFn);
+      WriteInt(e, "freqneg", audioFn);
       WriteInt(e, "freqzero", AudioFc);
-      WriteInt(e, "freqpos", AudioFp);
+      WriteInt(e, "freqpos", audioFp);
 
       WriteInt(e, "voicevol", VoiceVol);
       WriteInt(e, "voicemix", VoiceMix);

@@ -878,7 +878,7 @@ namespace GalveDex.XML.Structure.Settings
 
         public override void Save(XmlWriter e)
         {
-            e.WriteStartElement("distancewarnings");
+            e.WriteStartElement("gearwarnings");
             SettingsBase.WriteBool(e, "enable", ShowGearWarnAlt);
             SettingsBase.WriteDouble(e, "agl", GearWarnAlt);
             this.SaveOthers(e);
