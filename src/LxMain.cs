@@ -151,8 +151,13 @@ namespace GalveDex
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(this, ex.Message, Lang.GetString("SR__Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowError(ex);
 			}
+		}
+
+		void ShowError(Exception ex)
+		{
+			MessageBox.Show(this, ex.Message, Lang.GetString("SR__Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		/// <summary>
@@ -190,7 +195,7 @@ namespace GalveDex
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(this, ex.Message, Lang.GetString("SR__Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowError(ex);
 				return false;
 			}
 		}
@@ -202,8 +207,15 @@ namespace GalveDex
 			using (SaveFileDialog dialog = new SaveFileDialog())
 			{
 				dialog.Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*";
-				if (dialog.ShowDialog(this) == DialogResult.OK)
+				if (dialog.ShowDialog(this) != DialogResult.OK) return;
+				try
+				{
 					XmlTool.XmlSerialize(dialog.FileName, profileEditor.CurrentProfile);
+				}
+				catch (Exception ex)
+				{
+					ShowError(ex);
+				}
 			}
 		}
 		#endregion
