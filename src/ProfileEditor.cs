@@ -21,6 +21,7 @@ namespace GalveDex
 		private string currentFile="";
 		private bool changed=false;
 		private bool isActivated=false;
+		private GlobalMouseHandler mouseHandler=new GlobalMouseHandler();
 
 		public ProfileEditor( Profile profile)
 		{
@@ -77,6 +78,8 @@ namespace GalveDex
 			if (!isActivated)
 			{
 				InterceptMouse.MouseWheel+=new MouseEventHandler( modesPanel.InterceptMouse_MouseWheel);
+				mouseHandler.MouseMoved+=new MouseEventHandler( modesPanel.GlobalMouseHandler_MouseMoved);
+				Application.AddMessageFilter( mouseHandler);
 				isActivated=true;
 			}
 		}
@@ -86,6 +89,8 @@ namespace GalveDex
 			if (isActivated)
 			{
 				InterceptMouse.MouseWheel-=new MouseEventHandler( modesPanel.InterceptMouse_MouseWheel);
+				Application.RemoveMessageFilter( mouseHandler);
+				mouseHandler.MouseMoved-=new MouseEventHandler( modesPanel.GlobalMouseHandler_MouseMoved);
 				isActivated=false;
 			}
 		}

@@ -488,7 +488,7 @@ namespace GalveDex.GUI
         {
             if (!this.IsEnabled) return;
             if (this.InvokeRequired) {
-                this.Invoke(new EventHandler(this.PasteStyle), new object[] {sender, e});
+                this.Invoke(new EventHandler(this.SetThermal), new object[] {sender, e});
             } else {
                 mode.Thermal = -1;
                 for (int i = 0; i < navPages.Count; i++)

@@ -61,8 +61,6 @@ namespace GalveDex.GUI
             panel.Margin = new Padding(2);
             panel.Changed += new EventHandler(this.modePanel_Changed);
             panel.HomeSet += new EventHandler(this.modePanel_HomeSet);
-            panel.MouseEnter += new EventHandler(this.modePanel_MouseEnter);
-            panel.MouseLeave += new EventHandler(this.modePanel_MouseLeave);
             if (home)
             {
                 panel.SetAsHome();
@@ -186,17 +184,18 @@ namespace GalveDex.GUI
             if (this.Changed != null) this.Changed(this, EventArgs.Empty);
         }
 
-        private void modePanel_MouseEnter(object sender, EventArgs e)
+        /// <summary>
+        /// Shows the home button of the column under the pointer and hides the others' unless
+        /// checked. Called for every mouse move (GlobalMouseHandler), since the columns' child
+        /// controls take the pointer's enter and leave events.
+        /// </summary>
+        public void GlobalMouseHandler_MouseMoved(object sender, MouseEventArgs e)
         {
-            ((ModePanel)sender).EnterPanelEvent();
-        }
-
-        private void modePanel_MouseLeave(object sender, EventArgs e)
-        {
-            ModePanel panel = (ModePanel)sender;
-            // Leaving into a child control of the same panel is not leaving the panel.
-            if (!panel.ClientRectangle.Contains(panel.PointToClient(Control.MousePosition)))
-                panel.LeavePanelEvent();
+            foreach (ModePanel panel in this.ModePanels)
+            {
+                if (panel.RectangleToScreen(panel.ClientRectangle).Contains(Control.MousePosition)) panel.EnterPanelEvent();
+                else panel.LeavePanelEvent();
+            }
         }
         #endregion
 
