@@ -38,6 +38,8 @@ namespace GalveDex
 		private ToolStripMenuItem menuExport;
 		private ToolStripMenuItem menuRecent;
 		private ToolStripMenuItem menuExit;
+		private ToolStripMenuItem menuProfile;
+		private ToolStripMenuItem menuSettings;
 		private ToolStripMenuItem menuHelp;
 		private ToolStripMenuItem menuAbout;
 		private Panel editorPanel;
@@ -105,6 +107,7 @@ namespace GalveDex
 			}
 			Text = title;
 			menuSave.Enabled = menuSaveAs.Enabled = menuExport.Enabled = hasDocument;
+			menuProfile.Enabled = editor is ProfileEditor;
 		}
 
 		/// <summary>
@@ -295,6 +298,16 @@ namespace GalveDex
 			Close();
 		}
 
+		private void menuSettings_Click(object sender, EventArgs e)
+		{
+			ProfileEditor profileEditor = (ProfileEditor)editor;
+			using (SettingsForm form = new SettingsForm(profileEditor.CurrentProfile))
+			{
+				form.ShowDialog(this);
+				if (form.Changed) profileEditor.Changed = true;
+			}
+		}
+
 		private void menuAbout_Click(object sender, EventArgs e)
 		{
 			new AboutBox().Show();
@@ -314,13 +327,15 @@ namespace GalveDex
 			this.menuExport = new ToolStripMenuItem();
 			this.menuRecent = new ToolStripMenuItem();
 			this.menuExit = new ToolStripMenuItem();
+			this.menuProfile = new ToolStripMenuItem();
+			this.menuSettings = new ToolStripMenuItem();
 			this.menuHelp = new ToolStripMenuItem();
 			this.menuAbout = new ToolStripMenuItem();
 			this.editorPanel = new Panel();
 			this.mainMenu.SuspendLayout();
 			this.SuspendLayout();
 			// mainMenu
-			this.mainMenu.Items.AddRange(new ToolStripItem[] { this.menuFile, this.menuHelp });
+			this.mainMenu.Items.AddRange(new ToolStripItem[] { this.menuFile, this.menuProfile, this.menuHelp });
 			this.mainMenu.Name = "mainMenu";
 			// menuFile
 			this.menuFile.DropDownItems.AddRange(new ToolStripItem[] {
@@ -359,6 +374,14 @@ namespace GalveDex
 			this.menuExit.Name = "menuExit";
 			this.menuExit.Text = "E&xit";
 			this.menuExit.Click += new EventHandler(this.menuExit_Click);
+			// menuProfile
+			this.menuProfile.DropDownItems.AddRange(new ToolStripItem[] { this.menuSettings });
+			this.menuProfile.Name = "menuProfile";
+			this.menuProfile.Text = "&Profile";
+			// menuSettings
+			this.menuSettings.Name = "menuSettings";
+			this.menuSettings.Text = "&Settings...";
+			this.menuSettings.Click += new EventHandler(this.menuSettings_Click);
 			// menuHelp
 			this.menuHelp.DropDownItems.AddRange(new ToolStripItem[] { this.menuAbout });
 			this.menuHelp.Name = "menuHelp";

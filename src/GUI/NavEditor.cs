@@ -65,6 +65,8 @@ namespace GalveDex.GUI
             Point position = device.ScreenPosition;
             Image frame = device.DeviceFrame;
             this.framePanel.BackgroundImage = frame;
+            // The frame is stretched to hold the screen with the same margin on the far sides,
+            // should the picture be smaller than that.
             this.framePanel.Size = new Size(Math.Max(frame.Width, screen.Width + 2 * position.X),
                 Math.Max(frame.Height, screen.Height + 2 * position.Y));
             this.tpanel.SetBounds(position.X, position.Y, screen.Width, screen.Height);
