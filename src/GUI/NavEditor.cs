@@ -22,29 +22,6 @@ namespace GalveDex.GUI
     /// </summary>
     public class NavEditor : UserControl
     {
-        /// <summary>
-        /// Site of the property grid, so type converters and editors find an IUIService.
-        /// </summary>
-        private class GridSite : ISite
-        {
-            private readonly IServiceProvider provider;
-
-            public GridSite(IServiceProvider provider)
-            {
-                this.provider = provider;
-            }
-
-            public IComponent Component { get { return null; } }
-            public IContainer Container { get { return null; } }
-            public bool DesignMode { get { return false; } }
-            public string Name { get; set; }
-
-            public object GetService(Type serviceType)
-            {
-                return this.provider.GetService(serviceType);
-            }
-        }
-
         #region Private members
         private PageBase page;
         private MsgSym overlay;
@@ -54,7 +31,7 @@ namespace GalveDex.GUI
         public NavEditor(PageBase page, bool checklistMode)
         {
             this.InitializeComponent();
-            this.propertyGrid.Site = new GridSite(new LXServiceProvider(this.propertyGrid));
+            this.propertyGrid.Site = new GridSite(this.propertyGrid);
             this.BuildSymbolMenu();
 
             // The page is edited as a copy; the caller takes it from Page when the edit is kept.
