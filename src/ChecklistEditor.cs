@@ -36,6 +36,7 @@ namespace GalveDex
 				// Reselecting the open page writes its pending edits into the model before it is
 				// returned. The editor then reopens on the same page, if that page is still in the
 				// list.
+				ClosePageEditor();
 				pagePanel_PageSelect( null, editingPage);
 				return checklists;
 			}
@@ -66,6 +67,7 @@ namespace GalveDex
 					if (pageEditor.IsChanged())
 					{
 						checklists.Mode.Pages[pageIndex]=pageEditor.Page;
+						editingPage=pageEditor.Page;
 						// Without a matching panel item, the whole list is rebuilt so it shows the
 						// new page.
 						if (panelItem!=null) panelItem.Page=pageEditor.Page;
@@ -137,14 +139,33 @@ namespace GalveDex
 			RefreshScroll();
 		}
 
+		bool building=false;
 		void ModelToView()
 		{
+			building=true;
 			pagePanel.Mode=checklists.Mode;
 			pagePanel.PagesClear();
 			foreach (PageBase page in checklists.Mode.Pages)
 				pagePanel.PagesAdd( page);
 			pagePanel.RepositionControls();
+			building=false;
 		}
+
+		// ModePanelPages raises no change event: a page added, inserted, pasted, removed or dragged
+		// to another place adds or removes its item, and pasting a style goes through the item.
+		private void pagePanel_ControlAdded(object sender, ControlEventArgs e)
+		{
+			((ModePanelItem)e.Control).MenuPasteStyleClicked+=new EventHandler( pagePanel_PagesChanged);
+			if (!building) Changed=true;
+		}
+
+		private void pagePanel_ControlRemoved(object sender, ControlEventArgs e)
+		{
+			((ModePanelItem)e.Control).MenuPasteStyleClicked-=new EventHandler( pagePanel_PagesChanged);
+			if (!building) Changed=true;
+		}
+
+		private void pagePanel_PagesChanged(object sender, EventArgs e)	{	Changed=true;	}
 		
 		public override void Activate()
 		{
@@ -170,7 +191,8 @@ namespace GalveDex
 		{
 			get
 			{
-				return changed;
+				// Edits in the open page are kept when it closes, so they count already.
+				return changed || (pageEditor!=null && pageEditor.IsChanged());
 			}
 			set
 			{
@@ -244,6 +266,8 @@ namespace GalveDex
 			pagePanel.PageSelect+=new ModePanelPages.PageEventHandler( pagePanel_PageSelect);
 			pagePanel.MaxHeightChanged+=new EventHandler( pagePanel_MaxHeightChanged);
 			pagePanel.SizeChanged+=new EventHandler( pagePanel_SizeChanged);
+			pagePanel.ControlAdded+=new ControlEventHandler( pagePanel_ControlAdded);
+			pagePanel.ControlRemoved+=new ControlEventHandler( pagePanel_ControlRemoved);
 			// ChecklistEditor
 			AutoScaleDimensions=new SizeF( 6F, 13F);
 			AutoScaleMode=AutoScaleMode.Font;

@@ -3,13 +3,16 @@ namespace GalveDex
 	using System;
 	using System.Collections;
 	using System.IO;
+	using System.Linq;
 	using System.Windows.Forms;
 	using GalveDex.Core;
 	using GalveDex.Core.Converters;
+	using GalveDex.Core.Enums;
 	using GalveDex.GUI;
 	using GalveDex.Language;
 	using GalveDex.XML;
 	using GalveDex.XML.Structure;
+	using GalveDex.XML.Structure.Settings;
 
 	/// <summary>
 	/// The main window. Its menu starts every job; the editor of the open document fills its
@@ -28,10 +31,15 @@ namespace GalveDex
 		private const string GeometrySetting = "MainWindowGeometry";
 		private const int RecentFilesCount = 8;
 		private const string ProfileFilter = "Profile files (*.prf)|*.prf|All files (*.*)|*.*";
+		private const string ChecklistsFilter = "Checklists files (*.chk)|*.chk|All files (*.*)|*.*";
+		private const string OpenFilter = "Profiles and checklists (*.prf;*.chk)|*.prf;*.chk|All files (*.*)|*.*";
 
 		private MenuStrip mainMenu;
 		private ToolStripMenuItem menuFile;
 		private ToolStripMenuItem menuNewProfile;
+		private ToolStripMenuItem menuNewChecklists;
+		private ToolStripMenuItem menuChecklists;
+		private ToolStripMenuItem menuConvertChecklists;
 		private ToolStripMenuItem menuOpen;
 		private ToolStripMenuItem menuSave;
 		private ToolStripMenuItem menuSaveAs;
@@ -40,6 +48,11 @@ namespace GalveDex
 		private ToolStripMenuItem menuExit;
 		private ToolStripMenuItem menuProfile;
 		private ToolStripMenuItem menuSettings;
+		private ToolStripMenuItem menuRemoteButtons;
+		private ToolStripMenuItem menuImportPages;
+		private ToolStripMenuItem menuConvert;
+		private ToolStripMenuItem menuTools;
+		private ToolStripMenuItem menuDialogEditor;
 		private ToolStripMenuItem menuHelp;
 		private ToolStripMenuItem menuAbout;
 		private Panel editorPanel;
@@ -106,8 +119,9 @@ namespace GalveDex
 				title += " - " + file + (editor.Changed ? "*" : "") + " - " + EnumDescConverter.GetEnumDescription(editor.Device);
 			}
 			Text = title;
-			menuSave.Enabled = menuSaveAs.Enabled = menuExport.Enabled = hasDocument;
-			menuProfile.Enabled = editor is ProfileEditor;
+			menuSave.Enabled = menuSaveAs.Enabled = hasDocument;
+			menuExport.Enabled = menuProfile.Enabled = editor is ProfileEditor;
+			menuChecklists.Enabled = editor is ChecklistEditor;
 		}
 
 		/// <summary>
@@ -139,18 +153,71 @@ namespace GalveDex
 		}
 
 		/// <summary>
-		/// Opens a profile file; the device comes from the file.
+		/// New checklists, without pages, for the device the user picks.
+		/// </summary>
+		public void NewChecklists()
+		{
+			if (!AskToSave()) return;
+			using (DeviceSelector selector = new DeviceSelector())
+			{
+				if (selector.ShowDialog(this) != DialogResult.OK) return;
+				ShowEditor(new ChecklistEditor(new Checklists(selector.SelectedDevice)));
+			}
+		}
+
+		/// <summary>
+		/// Opens a profile or a checklists file, told apart by the root element; the device comes
+		/// from the file.
 		/// </summary>
 		public void OpenFile(string fileName)
 		{
 			if (!AskToSave()) return;
 			try
 			{
-				Profile profile = XmlTool.Deserialize(fileName);
-				ProfileEditor profileEditor = new ProfileEditor(profile);
-				profileEditor.CurrentFile = fileName;
-				ShowEditor(profileEditor);
+				Stream xml = new MemoryStream();
+				Devices.LXDevice device = null;
+				XmlTool.DeserializeFromFile(fileName, ref xml, ref device);
+				EditorControl opened;
+				using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(xml, XmlTool.ReaderSettings))
+				{
+					reader.MoveToContent();
+					if (reader.LocalName == "checklists")
+					{
+						Checklists checklists = new Checklists(device.DeviceType);
+						xml.Position = 0;
+						checklists.ReadXML(new System.Xml.XPath.XPathDocument(xml).CreateNavigator());
+						opened = new ChecklistEditor(checklists);
+					}
+					else
+						opened = new ProfileEditor(XmlTool.Deserialize(fileName));
+				}
+				opened.CurrentFile = fileName;
+				ShowEditor(opened);
 				AddRecentFile(fileName);
+			}
+			catch (Exception ex)
+			{
+				ShowError(ex);
+			}
+		}
+
+		/// <summary>
+		/// Adds the pages the user picks from another profile file to the same modes of the open
+		/// profile.
+		/// </summary>
+		public void ImportPages(string fileName)
+		{
+			try
+			{
+				ProfileEditor profileEditor = (ProfileEditor)editor;
+				using (ImportPagesForm form = new ImportPagesForm(XmlTool.Deserialize(fileName), profileEditor.CurrentProfile))
+				{
+					if (form.ShowDialog(this) != DialogResult.OK) return;
+				}
+				foreach (ModePanel panel in profileEditor.ModesPanel.ModePanels) panel.Initialize();
+				// Reading the other profile made its units the default ones.
+				Units.DefaultUnits = profileEditor.CurrentProfile.Settings.OfType<UnitsSettings>().First();
+				profileEditor.Changed = true;
 			}
 			catch (Exception ex)
 			{
@@ -174,7 +241,7 @@ namespace GalveDex
 			{
 				using (SaveFileDialog dialog = new SaveFileDialog())
 				{
-					dialog.Filter = ProfileFilter;
+					dialog.Filter = editor is ChecklistEditor ? ChecklistsFilter : ProfileFilter;
 					if (dialog.ShowDialog(this) != DialogResult.OK) return false;
 					fileName = dialog.FileName;
 				}
@@ -191,6 +258,17 @@ namespace GalveDex
 			{
 				ProfileEditor profileEditor = editor as ProfileEditor;
 				if (profileEditor != null) XmlTool.Serialize(profileEditor.CurrentProfile, fileName);
+				ChecklistEditor checklistEditor = editor as ChecklistEditor;
+				if (checklistEditor != null)
+				{
+					MemoryStream xml = new MemoryStream();
+					System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(xml, XmlTool.WriterSettings);
+					writer.WriteStartDocument();
+					checklistEditor.CurrentChecklists.WriteXML(writer);
+					writer.WriteEndDocument();
+					writer.Flush();
+					XmlTool.SerializeToFile(xml, checklistEditor.Device, fileName);
+				}
 				editor.CurrentFile = fileName;
 				editor.Changed = false;
 				AddRecentFile(fileName);
@@ -269,11 +347,31 @@ namespace GalveDex
 			NewProfile();
 		}
 
+		private void menuNewChecklists_Click(object sender, EventArgs e)
+		{
+			NewChecklists();
+		}
+
+		/// <summary>
+		/// The open checklists converted to the device the user picks, still tied to the open file.
+		/// </summary>
+		private void menuConvertChecklists_Click(object sender, EventArgs e)
+		{
+			using (DeviceSelector selector = new DeviceSelector())
+			{
+				if (selector.ShowDialog(this) != DialogResult.OK) return;
+				ChecklistEditor converted = new ChecklistEditor(ProfileConverter.Convert(((ChecklistEditor)editor).CurrentChecklists, new Checklists(selector.SelectedDevice).Device));
+				converted.CurrentFile = editor.CurrentFile;
+				converted.Changed = true;
+				ShowEditor(converted);
+			}
+		}
+
 		private void menuOpen_Click(object sender, EventArgs e)
 		{
 			using (OpenFileDialog dialog = new OpenFileDialog())
 			{
-				dialog.Filter = ProfileFilter;
+				dialog.Filter = OpenFilter;
 				if (dialog.ShowDialog(this) == DialogResult.OK) OpenFile(dialog.FileName);
 			}
 		}
@@ -308,6 +406,61 @@ namespace GalveDex
 			}
 		}
 
+		private void menuRemoteButtons_Click(object sender, EventArgs e)
+		{
+			ProfileEditor profileEditor = (ProfileEditor)editor;
+			using (GUI.ActionReorder.ActionsEditor form = new GUI.ActionReorder.ActionsEditor(profileEditor.CurrentProfile.AppMain))
+			{
+				form.ShowDialog(this);
+				if (form.IsChanged()) profileEditor.Changed = true;
+			}
+		}
+
+		private void menuImportPages_Click(object sender, EventArgs e)
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				dialog.Filter = ProfileFilter;
+				if (dialog.ShowDialog(this) == DialogResult.OK) ImportPages(dialog.FileName);
+			}
+		}
+
+		private void menuConvert_Click(object sender, EventArgs e)
+		{
+			using (DeviceSelector selector = new DeviceSelector())
+			{
+				if (selector.ShowDialog(this) != DialogResult.OK) return;
+				Profile target = new Profile();
+				Devices.LXDevice.SetProfileDevice(target, selector.SelectedDevice);
+				// The converted profile replaces the open one, still tied to its file.
+				ProfileEditor converted = new ProfileEditor(ProfileConverter.Convert(((ProfileEditor)editor).CurrentProfile, target.Device));
+				converted.CurrentFile = editor.CurrentFile;
+				converted.Changed = true;
+				ShowEditor(converted);
+			}
+		}
+
+		/// <summary>
+		/// Opens the dialog layout editor for the open document's device, or for a device the user
+		/// picks when no document is open.
+		/// </summary>
+		private void menuDialogEditor_Click(object sender, EventArgs e)
+		{
+			Core.Enums.LXDeviceType device;
+			if (editor != null)
+				device = editor.Device;
+			else
+			{
+				using (DeviceSelector selector = new DeviceSelector())
+				{
+					if (selector.ShowDialog(this) != DialogResult.OK) return;
+					device = selector.SelectedDevice;
+				}
+			}
+			using (Dialogs.DialogEditorForm form = new Dialogs.DialogEditorForm(device))
+				form.ShowDialog(this);
+		}
+
 		private void menuAbout_Click(object sender, EventArgs e)
 		{
 			new AboutBox().Show();
@@ -321,6 +474,9 @@ namespace GalveDex
 			this.mainMenu = new MenuStrip();
 			this.menuFile = new ToolStripMenuItem();
 			this.menuNewProfile = new ToolStripMenuItem();
+			this.menuNewChecklists = new ToolStripMenuItem();
+			this.menuChecklists = new ToolStripMenuItem();
+			this.menuConvertChecklists = new ToolStripMenuItem();
 			this.menuOpen = new ToolStripMenuItem();
 			this.menuSave = new ToolStripMenuItem();
 			this.menuSaveAs = new ToolStripMenuItem();
@@ -329,17 +485,22 @@ namespace GalveDex
 			this.menuExit = new ToolStripMenuItem();
 			this.menuProfile = new ToolStripMenuItem();
 			this.menuSettings = new ToolStripMenuItem();
+			this.menuRemoteButtons = new ToolStripMenuItem();
+			this.menuImportPages = new ToolStripMenuItem();
+			this.menuConvert = new ToolStripMenuItem();
+			this.menuTools = new ToolStripMenuItem();
+			this.menuDialogEditor = new ToolStripMenuItem();
 			this.menuHelp = new ToolStripMenuItem();
 			this.menuAbout = new ToolStripMenuItem();
 			this.editorPanel = new Panel();
 			this.mainMenu.SuspendLayout();
 			this.SuspendLayout();
 			// mainMenu
-			this.mainMenu.Items.AddRange(new ToolStripItem[] { this.menuFile, this.menuProfile, this.menuHelp });
+			this.mainMenu.Items.AddRange(new ToolStripItem[] { this.menuFile, this.menuProfile, this.menuChecklists, this.menuTools, this.menuHelp });
 			this.mainMenu.Name = "mainMenu";
 			// menuFile
 			this.menuFile.DropDownItems.AddRange(new ToolStripItem[] {
-				this.menuNewProfile, this.menuOpen, new ToolStripSeparator(),
+				this.menuNewProfile, this.menuNewChecklists, this.menuOpen, new ToolStripSeparator(),
 				this.menuSave, this.menuSaveAs, this.menuExport, new ToolStripSeparator(),
 				this.menuRecent, new ToolStripSeparator(), this.menuExit });
 			this.menuFile.Name = "menuFile";
@@ -349,6 +510,18 @@ namespace GalveDex
 			this.menuNewProfile.Text = "&New profile...";
 			this.menuNewProfile.ShortcutKeys = Keys.Control | Keys.N;
 			this.menuNewProfile.Click += new EventHandler(this.menuNewProfile_Click);
+			// menuNewChecklists
+			this.menuNewChecklists.Name = "menuNewChecklists";
+			this.menuNewChecklists.Text = "New &checklists...";
+			this.menuNewChecklists.Click += new EventHandler(this.menuNewChecklists_Click);
+			// menuChecklists
+			this.menuChecklists.DropDownItems.AddRange(new ToolStripItem[] { this.menuConvertChecklists });
+			this.menuChecklists.Name = "menuChecklists";
+			this.menuChecklists.Text = "&Checklists";
+			// menuConvertChecklists
+			this.menuConvertChecklists.Name = "menuConvertChecklists";
+			this.menuConvertChecklists.Text = "&Convert to device...";
+			this.menuConvertChecklists.Click += new EventHandler(this.menuConvertChecklists_Click);
 			// menuOpen
 			this.menuOpen.Name = "menuOpen";
 			this.menuOpen.Text = "&Open...";
@@ -375,13 +548,33 @@ namespace GalveDex
 			this.menuExit.Text = "E&xit";
 			this.menuExit.Click += new EventHandler(this.menuExit_Click);
 			// menuProfile
-			this.menuProfile.DropDownItems.AddRange(new ToolStripItem[] { this.menuSettings });
+			this.menuProfile.DropDownItems.AddRange(new ToolStripItem[] { this.menuSettings, this.menuRemoteButtons, this.menuImportPages, this.menuConvert });
 			this.menuProfile.Name = "menuProfile";
 			this.menuProfile.Text = "&Profile";
 			// menuSettings
 			this.menuSettings.Name = "menuSettings";
 			this.menuSettings.Text = "&Settings...";
 			this.menuSettings.Click += new EventHandler(this.menuSettings_Click);
+			// menuRemoteButtons
+			this.menuRemoteButtons.Name = "menuRemoteButtons";
+			this.menuRemoteButtons.Text = "&Remote buttons...";
+			this.menuRemoteButtons.Click += new EventHandler(this.menuRemoteButtons_Click);
+			// menuImportPages
+			this.menuImportPages.Name = "menuImportPages";
+			this.menuImportPages.Text = "&Import pages...";
+			this.menuImportPages.Click += new EventHandler(this.menuImportPages_Click);
+			// menuConvert
+			this.menuConvert.Name = "menuConvert";
+			this.menuConvert.Text = "&Convert to device...";
+			this.menuConvert.Click += new EventHandler(this.menuConvert_Click);
+			// menuTools
+			this.menuTools.DropDownItems.AddRange(new ToolStripItem[] { this.menuDialogEditor });
+			this.menuTools.Name = "menuTools";
+			this.menuTools.Text = "&Tools";
+			// menuDialogEditor
+			this.menuDialogEditor.Name = "menuDialogEditor";
+			this.menuDialogEditor.Text = "&Dialog editor...";
+			this.menuDialogEditor.Click += new EventHandler(this.menuDialogEditor_Click);
 			// menuHelp
 			this.menuHelp.DropDownItems.AddRange(new ToolStripItem[] { this.menuAbout });
 			this.menuHelp.Name = "menuHelp";

@@ -144,8 +144,6 @@ namespace GalveDex.Core
 			foreach (PageBase o in oldMode.Pages)
 			{
 				PageBase n = o.Clone();
-				// The device three parents above the clone is switched to the target.
-				n.Parent.Parent.Parent.Device = targetDevice;
 				newMode.Thermal = oldMode.Thermal;
 				n.DataStyle.FontSize = (int)((n.DataStyle.FontSize * scale));
 				n.SingleStyle.FontSize = (int)((n.SingleStyle.FontSize * scale));
@@ -168,8 +166,7 @@ namespace GalveDex.Core
 							// Reparented before SetBounds so the new bounds apply within the
 							// target-sized panel.
 							t.Parent = p;
-							//if the symbol is square, don't scale it.
-						if (!t.SquareSized )
+							// A square symbol stays square: its width decides its size.
 							t.SetBounds((int)Math.Round((t.Left * hScale)), (int)Math.Round((t.Top * vScale)), (int)Math.Round((t.Width * hScale)), (int)Math.Round((t.Height * vScale)));
 							// Symbols using the parent style take the page fonts scaled above.
 							if (!t.UseParentStyle)
@@ -196,9 +193,8 @@ namespace GalveDex.Core
 
 			foreach (PageBase page in oldMode.Pages)
 			{
-				// Pages are cloned and retargeted to the new device, with no rescaling.
+				// Pages are cloned into the new mode, and so to the new device, with no rescaling.
 				PageBase newPage = page.Clone();
-				newPage.Parent.Parent.Parent.Device = targetDevice;
 				newMode.AddNewPage(newPage);
 			}
 		}

@@ -511,6 +511,8 @@ namespace GalveDex.Dialogs
             EditedDialog.itemList.Remove(Selection.Item as BaseItem);
             foreach (BaseItem b in Selection.Items)
                 EditedDialog.itemList.Remove(b);
+            Selection.ClearAll();
+            Invalidate();
             ItemsChanged(this, EventArgs.Empty);
         }
 

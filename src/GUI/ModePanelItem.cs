@@ -89,7 +89,7 @@ namespace GalveDex.GUI
         /// </summary>
         public void ReDraw()
         {
-            if (this.thumbnail != null) this.thumbnail.Dispose();
+            // Not disposed: a static page hands out its own picture.
             this.thumbnail = this.page != null && this.page.Parent != null ? this.page.RenderToBitmap() : null;
             this.FitHeight();
             this.Invalidate();
@@ -127,11 +127,7 @@ namespace GalveDex.GUI
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
-            {
-                if (this.thumbnail != null) this.thumbnail.Dispose();
-                if (this.components != null) this.components.Dispose();
-            }
+            if (disposing && this.components != null) this.components.Dispose();
             base.Dispose(disposing);
         }
 

@@ -26,6 +26,7 @@ namespace GalveDex.GUI
         private PageBase page;
         private MsgSym overlay;
         private bool changed;
+        private ChecklistMaker.ChecklistDialog checklistDialog;
         #endregion
 
         public NavEditor(PageBase page, bool checklistMode)
@@ -33,6 +34,7 @@ namespace GalveDex.GUI
             this.InitializeComponent();
             this.propertyGrid.Site = new GridSite(this.propertyGrid);
             this.BuildSymbolMenu();
+            this.btnLabels.Available = checklistMode;
 
             // The page is edited as a copy; the caller takes it from Page when the edit is kept.
             this.page = page.Clone();
@@ -350,6 +352,38 @@ namespace GalveDex.GUI
         }
 
         /// <summary>
+        /// Checklist mode: the rows made in the ChecklistDialog are put on the page; a row it made
+        /// before (same uniqueId) is updated in place.
+        /// </summary>
+        private void btnLabels_Click(object sender, EventArgs e)
+        {
+            if (this.checklistDialog == null)
+                this.checklistDialog = new ChecklistMaker.ChecklistDialog(this.page, this.RectangleToScreen(this.ClientRectangle));
+            this.checklistDialog.UpdateSymbolState(this.tpanel.Controls.ToArray());
+            if (this.checklistDialog.ShowDialog(this) != DialogResult.OK)
+                return;
+            foreach (NavSym made in this.checklistDialog.Symbols)
+            {
+                CheckItemSym src = (CheckItemSym) made;
+                CheckItemSym row = null;
+                foreach (NavSym sym in this.tpanel.Controls)
+                    if (sym is CheckItemSym && ((CheckItemSym) sym).uniqueId == src.uniqueId)
+                        row = (CheckItemSym) sym;
+                if (row == null)
+                {
+                    row = new CheckItemSym(this.page);
+                    row.uniqueId = src.uniqueId;
+                    this.tpanel.Controls.Add(row);
+                }
+                ChecklistMaker.ChecklistDialog.CopyCheckItemProperties(ref row, ref src);
+                row.SetBounds(src.Left, src.Top, src.Width, src.Height);
+            }
+            this.SyncSymbols();
+            this.changed = true;
+            this.tpanel.Invalidate();
+        }
+
+        /// <summary>
         /// Arrows move the selection by one pixel, Delete removes it, Ctrl+C and Ctrl+V copy and
         /// paste; not while the property grid or the style box has the focus.
         /// </summary>
@@ -379,6 +413,7 @@ namespace GalveDex.GUI
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripButton btnCopy;
         private System.Windows.Forms.ToolStripButton btnPaste;
+        private System.Windows.Forms.ToolStripButton btnLabels;
         private System.Windows.Forms.SplitContainer splitContainer;
         private System.Windows.Forms.Panel framePanel;
         private GalveDex.GUI.Transparent.TPanel tpanel;
@@ -403,6 +438,8 @@ namespace GalveDex.GUI
                 if (this.page != null)
                     this.page.Dispose();
                 this.page = null;
+                if (this.checklistDialog != null)
+                    this.checklistDialog.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -419,6 +456,7 @@ namespace GalveDex.GUI
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.btnCopy = new System.Windows.Forms.ToolStripButton();
             this.btnPaste = new System.Windows.Forms.ToolStripButton();
+            this.btnLabels = new System.Windows.Forms.ToolStripButton();
             this.splitContainer = new System.Windows.Forms.SplitContainer();
             this.framePanel = new System.Windows.Forms.Panel();
             this.tpanel = new GalveDex.GUI.Transparent.TPanel();
@@ -440,7 +478,8 @@ namespace GalveDex.GUI
             this.btnDelete,
             this.toolStripSeparator1,
             this.btnCopy,
-            this.btnPaste});
+            this.btnPaste,
+            this.btnLabels});
             this.toolStrip.Location = new System.Drawing.Point(0, 0);
             this.toolStrip.Name = "toolStrip";
             this.toolStrip.Size = new System.Drawing.Size(900, 25);
@@ -481,6 +520,14 @@ namespace GalveDex.GUI
             this.btnPaste.Size = new System.Drawing.Size(39, 22);
             this.btnPaste.Text = "Paste";
             this.btnPaste.Click += new System.EventHandler(this.btnPaste_Click);
+            // 
+            // btnLabels
+            // 
+            this.btnLabels.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.btnLabels.Name = "btnLabels";
+            this.btnLabels.Size = new System.Drawing.Size(134, 22);
+            this.btnLabels.Text = "Create multiple labels";
+            this.btnLabels.Click += new System.EventHandler(this.btnLabels_Click);
             // 
             // splitContainer
             // 

@@ -239,10 +239,10 @@ namespace GalveDex.Symbols
 
 			Int32 aligns = (Int32)m_aligns;
 
-			m_canvas.SetTextAlign( TextAlign.TA_CENTER | TextAlign.TA_BASELINE | (((aligns & DTA_LEFT_MASK) == 0) ? TextAlign.TA_LEFT : TextAlign.TA_RIGHT) );
+			m_canvas.SetTextAlign( TextAlign.TA_BASELINE | (((aligns & DTA_LEFT_MASK) == 0) ? TextAlign.TA_LEFT : TextAlign.TA_RIGHT) );
 			m_canvas.ExtTextOut( true, r1, m_titleText );
 
-			m_canvas.SetTextAlign( TextAlign.TA_CENTER | TextAlign.TA_BASELINE | (((aligns & DTA_RIGHT_MASK) == 0) ? TextAlign.TA_LEFT : TextAlign.TA_RIGHT) );
+			m_canvas.SetTextAlign( TextAlign.TA_BASELINE | (((aligns & DTA_RIGHT_MASK) == 0) ? TextAlign.TA_LEFT : TextAlign.TA_RIGHT) );
 			m_canvas.SetTextFlags(m_dataFlags);
 			m_canvas.SetTextColor(dataColor);
 			m_canvas.ExtTextOut( true, r2, m_dataText );

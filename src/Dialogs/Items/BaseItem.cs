@@ -70,9 +70,10 @@ namespace GalveDex.Dialogs.Items
 			get => textFont;
 			set
 			{
-				// Once XML has set a font size, later font assignments are ignored. Bounds are
-				// still recomputed, because the default size follows the font height.
-				if(overrideFontSize == -1) textFont = value;
+				// Once XML has set a font size, later font assignments are ignored; XML font flags
+				// keep their style on the assigned font. Bounds are still recomputed, because the
+				// default size follows the font height.
+				if(overrideFontSize == -1) textFont = overrideFontFlags == -1 ? value : new Font(value, textFont.Style);
 				SetBounds(box);
 			}
 		}

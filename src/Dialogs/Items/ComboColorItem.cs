@@ -13,7 +13,7 @@ namespace GalveDex.Dialogs.Items
 		{
 		}
 
-		private readonly Brush texture = new TextureBrush(Resources.transparent);
+		private readonly Brush texture = new TextureBrush(Properties.Resources.transparent);
 
 		// Draws a combobox
 		protected override void OnPaint(Graphics g)

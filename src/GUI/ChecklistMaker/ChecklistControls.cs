@@ -34,6 +34,17 @@ namespace GalveDex.GUI.ChecklistMaker
 		private void OnPaste( EventArgs e )
 		{ if( TextPasted != null ) TextPasted( this, e ); }
 
+		protected override bool ProcessCmdKey( ref Message msg, Keys keyData )
+		{
+			// Mono's TextBox pastes these keys itself, without a WM_PASTE
+			if( keyData == ( Keys.Control | Keys.V ) || keyData == ( Keys.Shift | Keys.Insert ) )
+			{
+				OnPaste( EventArgs.Empty );
+				return true;
+			}
+			return base.ProcessCmdKey( ref msg, keyData );
+		}
+
 		protected override void WndProc( ref Message m )
 		{
 			switch( m.Msg )

@@ -118,7 +118,7 @@ namespace GalveDex.GUI.ChecklistMaker
 			foreach (NavSym s in symbolsOnScreen)
 			{
 				CheckItemSym item = s as CheckItemSym;
-				if (item == null) return;
+				if (item == null) continue;
 				foreach (NavSym sym in this.Symbols)
 				{
 					CheckItemSym c = sym as CheckItemSym;

@@ -790,7 +790,9 @@ namespace GalveDex.GUI.Drawing
 				m_font = new Font(m_font, fs);
 			}
 
-			StringFormat format = StringFormat.GenericTypographic;
+			// A copy: Mono hands out one shared GenericTypographic object, which its own text
+			// boxes and grids use too.
+			StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
 			format.Alignment = StringAlignment.Near;
 			format.LineAlignment = StringAlignment.Near;
 

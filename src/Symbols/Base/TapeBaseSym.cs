@@ -516,7 +516,7 @@ namespace GalveDex.Symbols.Base
                     // stays centred unless a separate reference value is set.
                     iVal = Math.Max(Bounds.Top, (int)(m_dTrans * m_dPointerValue + m_dRef));
                     iVal = Math.Min(iVal, Bounds.Bottom - 1);
-                    iVStat = m_canvas.GetTextExtent("0").Height * 6 / 10;
+                    iVStat = m_canvas.GetFont().Height * 6 / 10;
                     if (m_bLeftAligned)
                         rcCounter.SetRect(pntTriangle[0].X, iVal - iVStat, Bounds.Right - 8 + 1, iVal + iVStat + 1);
                     else
