@@ -13,6 +13,7 @@ using GalveDex.XML;
 using GalveDex.XML.Structure;
 using GalveDex.XML.Structure.Base;
 using Xunit;
+using static GalveDex.Tests.ModalDialogs;
 
 namespace GalveDex.Tests
 {
@@ -224,22 +225,6 @@ namespace GalveDex.Tests
 		private void Click(string menuItem)
 		{
 			((ToolStripMenuItem)main.MainMenuStrip.Items["menuProfile"]).DropDownItems[menuItem].PerformClick();
-		}
-
-		/// <summary>
-		/// Runs the user's part in the next modal dialog of that kind once it is shown.
-		/// </summary>
-		private static void WhenShown<T>(Action<T> user) where T : Form
-		{
-			Timer timer = new Timer { Interval = 200 };
-			timer.Tick += (s, e) =>
-			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-				if (form == null) return;
-				timer.Dispose();
-				user(form);
-			};
-			timer.Start();
 		}
 	}
 }

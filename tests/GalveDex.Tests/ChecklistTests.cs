@@ -14,6 +14,7 @@ using GalveDex.Symbols.Base;
 using GalveDex.XML.Structure;
 using GalveDex.XML.Structure.Base;
 using Xunit;
+using static GalveDex.Tests.ModalDialogs;
 
 namespace GalveDex.Tests
 {
@@ -225,22 +226,6 @@ namespace GalveDex.Tests
 						break;
 					}
 			return new[] { first, last };
-		}
-
-		/// <summary>
-		/// Runs the user's part in the next modal dialog of that kind once it is shown.
-		/// </summary>
-		private static void WhenShown<T>(Action<T> user) where T : Form
-		{
-			Timer timer = new Timer { Interval = 200 };
-			timer.Tick += (s, e) =>
-			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-				if (form == null) return;
-				timer.Dispose();
-				user(form);
-			};
-			timer.Start();
 		}
 
 		#endregion

@@ -195,28 +195,6 @@ namespace GalveDex.XML.Structure.Settings
 		Angle
 	}
 
-	/// <summary>Airspace classes, numbered like the slots of the "warnzones" string.</summary>
-	public enum AirClasses
-	{
-		ClassA,
-		ClassB,
-		ClassC,
-		ClassD,
-		ClassE,
-		ClassF,
-		ControlZone,
-		RestrictedZone,
-		ProhibitedZone,
-		DangerousZone,
-		GliderSector,
-		Airway,
-		TransponderMandatoryZone,
-		MilitaryZone,
-		Other,
-		RadioMandatoryZone,
-		Notam
-	}
-
 	/// <summary>Unit preset.</summary>
 	public enum UnitSystem
 	{

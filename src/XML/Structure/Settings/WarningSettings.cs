@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using GalveDex.Core;
 using GalveDex.Core.Converters;
+using AirClasses = GalveDex.Core.AsElement;
 using static GalveDex.Core.Enums.Units;
 using System.Xml;
 using System.Xml.XPath;
