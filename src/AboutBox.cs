@@ -34,7 +34,7 @@ namespace GalveDex
 		/// </summary>
 		protected override void OnLostFocus( EventArgs e)
 		{
-			Close();
+			if (!Disposing) Close();
 		}
 
 		void animationTimer_Tick(object sender, EventArgs e)

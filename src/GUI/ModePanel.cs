@@ -127,6 +127,8 @@ namespace GalveDex.GUI
                     this.checkModeEnabled.Checked = value;
                     this.RepositionPages();
                     this.Invalidate(true);
+                    // Raised without OnChanged: a static mode has no thermal page to recompute.
+                    if (Changed != null) Changed(this, EventArgs.Empty);
                 }
             }
         }
@@ -515,6 +517,7 @@ namespace GalveDex.GUI
                         this.navPages[0].ReDraw();
                     }
                 }
+                this.OnChanged();
             }
         }
 

@@ -89,9 +89,11 @@ namespace GalveDex.Tests
 		public void ThermalPageIsWrittenAndFallsBackToTheFirstPageWhenRemoved()
 		{
 			Click(Items(apt)[0], "menuAddAfter");
+			editor.Changed = false;
 			Click(Items(apt)[1], "menuSetThermal");
 
 			Assert.Equal("1", ProfileXml().SelectSingleNode("/profile/aptmode/@thermal").Value);
+			Assert.True(editor.Changed);
 
 			Click(Items(apt)[1], "menuRemove");
 
@@ -102,9 +104,11 @@ namespace GalveDex.Tests
 		[Fact]
 		public void DisabledModeIsNotWritten()
 		{
+			Assert.False(editor.Changed);
 			apt.IsEnabled = false;
 
 			Assert.Null(ProfileXml().SelectSingleNode("/profile/aptmode"));
+			Assert.True(editor.Changed);
 		}
 
 		[Fact]
