@@ -117,7 +117,7 @@ namespace GalveDex.GUI
                     if (value)
                     {
                         foreach (ModePanelItem item in this.navPages)
-                            this.WireEvents(item);
+                            if ((modeType & ModeType.NonEditable) != ModeType.NonEditable) this.WireEvents(item);
                     }
                     else
                     {

@@ -112,6 +112,19 @@ namespace GalveDex.Tests
 		}
 
 		[Fact]
+		public void StaticModeTickedOffAndOnTakesNoPageCommands()
+		{
+			ModePanel near = editor.ModesPanel.ModePanels.First(p => (p.ModeType & ModeType.NonEditable) == ModeType.NonEditable);
+			string written = ProfileXml().OuterXml;
+			near.IsEnabled = false;
+			near.IsEnabled = true;
+			Click(Items(near)[0], "menuAddAfter");
+
+			Assert.Single(Items(near));
+			Assert.Equal(written, ProfileXml().OuterXml);
+		}
+
+		[Fact]
 		public void OnlyOneModeIsHome()
 		{
 			List<ModePanel> panels = editor.ModesPanel.ModePanels;
