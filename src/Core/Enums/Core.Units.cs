@@ -395,6 +395,7 @@ namespace GalveDex.Core.Enums
 			if (val == Globals.NODATA) s = Globals.csNA;
 			else
 				if (p.csShort == UNIT_FAR) s = CEL2FAR(val).ToString("N" + decPlaces.ToString());
+			else if (p.csShort == UNIT_KEL) s = (val + 273.15).ToString("N" + decPlaces.ToString());
 			else s=(val).ToString("N" + decPlaces.ToString());
 			switch (eUnit)
 			{
