@@ -86,8 +86,8 @@ namespace GalveDex.GUI.Drawing
 				ret.Height = (int)(imageSize.Height * minratio); // Height
 				
 				// Calculates the position
-				ret.X = (rect.Width - ret.Width) / 2; // X
-				ret.Y = (rect.Height - ret.Height) / 2; // Y
+				ret.X = rect.X + (rect.Width - ret.Width) / 2; // X
+				ret.Y = rect.Y + (rect.Height - ret.Height) / 2; // Y
 				
 				return ret;
 			}
