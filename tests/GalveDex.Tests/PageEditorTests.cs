@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Design;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +11,7 @@ using System.Xml;
 using GalveDex.Core;
 using GalveDex.Core.Enums;
 using GalveDex.GUI;
+using GalveDex.GUI.Editors.ColorEditor;
 using GalveDex.GUI.Editors.RangeFormatEditor;
 using GalveDex.GUI.Transparent;
 using GalveDex.Symbols;
@@ -195,6 +197,13 @@ namespace GalveDex.Tests
 			}), TextAlign.TA_CENTER | TextAlign.TA_BOTTOM);
 			Assert.Equal(TextAlign.TA_RIGHT | TextAlign.TA_TOP, value);
 			Assert.Equal("Right, Top", TypeDescriptor.GetConverter(typeof(TextAlign)).ConvertToString(value));
+		}
+
+		[Fact]
+		public void ColorEditorClosedUnchangedKeepsAnAlphaBetweenPercentSteps()
+		{
+			Color color = Color.FromArgb(128, 10, 20, 30);
+			Assert.Equal(color, new CustomColorEditor().EditValue(null, new DropDownService(c => { }), color));
 		}
 
 		[Fact]

@@ -172,9 +172,10 @@ namespace GalveDex.GUI.Editors.ColorEditor
             // ParseInput returns -1 on "%", so it is blanked first; int.Parse accepts the
             // surrounding spaces.
             int val = ParseInput(tA.Text.Replace('%',' '), 100);
-            // Invalid input puts back the current opacity as a percent, using integer division:
-            // 128 * 100 / 255 = 50.
-            if (val >= 0) m_A.Value = (int)Math.Round(val * 2.55); else tA.Text = (m_A.Value * 100 / 255).ToString();
+            // A percent that the slider already shows leaves it alone, so an alpha between percent
+            // steps, such as 128, is kept. Invalid input puts back the current opacity as a
+            // percent, using integer division: 128 * 100 / 255 = 50.
+            if (val >= 0) { if (val != (int)Math.Round((double)m_A.Value / 2.55)) m_A.Value = (int)Math.Round(val * 2.55); } else tA.Text = (m_A.Value * 100 / 255).ToString();
         }
 
         private void tA_Leave(object sender, EventArgs e)
