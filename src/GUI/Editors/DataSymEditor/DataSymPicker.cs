@@ -151,6 +151,7 @@ namespace GalveDex.GUI.Editors.DataSymEditor
 				if(selectedButton == null || selectedButton.SymbolType != value)
 				{
 					if(selectedButton != null) selectedButton.IsLit = false;
+					selectedButton = null;
 					if(value != null)
 					{
 						foreach(TabPage tab in tabControl.TabPages)
