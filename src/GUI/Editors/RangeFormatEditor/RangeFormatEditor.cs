@@ -41,6 +41,8 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
 
 		private uint customColor = 0;
 
+		private uint lastSelected = 0;
+
 		public ComboColor()
 		{
 			DropDownStyle = ComboBoxStyle.DropDownList;
@@ -71,16 +73,22 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
 		{
 			base.OnSelectedIndexChanged(e);
 			// Picking "Custom..." opens a color dialog seeded with the current custom color, or
-			// gray if there is none. Assigning SelectedItem re-enters this handler with a uint, so
-			// the dialog opens only once.
+			// gray if there is none; cancelling it puts back the colour picked before. Assigning
+			// SelectedItem re-enters this handler with a uint, so the dialog opens only once.
 			if (base.SelectedItem is string)
 			{
 				ColorDialog colorSelect = new ColorDialog();
 				colorSelect.Color = CustomColor == 0 ? Color.Gray : RangesFormat.DecodeColor(CustomColor);
-				colorSelect.ShowDialog();
-				CustomColor = RangesFormat.ConvertColor(colorSelect.Color);
-				SelectedItem = CustomColor;
+				if (colorSelect.ShowDialog() == DialogResult.OK)
+				{
+					CustomColor = RangesFormat.ConvertColor(colorSelect.Color);
+					SelectedItem = CustomColor;
+				}
+				else
+					SelectedItem = lastSelected;
 			}
+			else if (base.SelectedItem is uint)
+				lastSelected = (uint) base.SelectedItem;
 		}
 
 		protected override void OnDrawItem(DrawItemEventArgs e)
