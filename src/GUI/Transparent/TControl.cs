@@ -314,9 +314,9 @@ namespace GalveDex.GUI.Transparent
 				}
 				// shrink size and move coordinates if needed
 				if(newR.X < 0) newR.X = 0;
-				else if(newR.X > pw - newR.Width) newR.X = pw - newR.Width;
+				else if(newR.X > pw - newR.Width) newR.X = Math.Max(0, pw - newR.Width);
 				if(newR.Y < 0) newR.Y = 0;
-				else if(newR.Y > ph - newR.Height) newR.Y = ph - newR.Height;
+				else if(newR.Y > ph - newR.Height) newR.Y = Math.Max(0, ph - newR.Height);
 				// don't exceed parents boundaries
 				if(newR.X + newR.Width > pw) newR.Width = pw - newR.X;
 				if(newR.Y + newR.Height > ph) newR.Height = ph - newR.Y;
@@ -422,7 +422,7 @@ namespace GalveDex.GUI.Transparent
 				if (value != maximumSize)
 				{
 					maximumSize = value;
-					SetBounds(0, 0, Math.Min(m_rc.Width, value.Width), Math.Min(m_rc.Height, value.Height), BoundsSpecified.Size);
+					SetBounds(0, 0, value.Width > 0 ? Math.Min(m_rc.Width, value.Width) : m_rc.Width, value.Height > 0 ? Math.Min(m_rc.Height, value.Height) : m_rc.Height, BoundsSpecified.Size);
 				}
 			}
 		}
