@@ -409,9 +409,10 @@ namespace GalveDex.Symbols.Base
                     {
                         // In this mode the label is split before its last three characters, and
                         // those are drawn 0.9 times smaller. For example, 1500 becomes "1" and
-                        // "500". The split needs at least three characters.
-                        string st1 = temp.Substring(0, temp.Length - 3);
-                        string st2 = temp.Substring(temp.Length - 3, 3);
+                        // "500". Labels shorter than three characters are drawn whole in the
+                        // smaller font.
+                        string st1 = temp.Length >= 3 ? temp.Substring(0, temp.Length - 3) : "";
+                        string st2 = temp.Length >= 3 ? temp.Substring(temp.Length - 3, 3) : temp;
                         if (m_bLeftAligned)
                         {
                             int shift = m_canvas.GetTextExtent(st1).Width * 2 / 3;
@@ -747,7 +748,7 @@ namespace GalveDex.Symbols.Base
                     m_canvas.SetFont(largeFont);
                     m_canvas.ExtTextOut(nValX2, reference, true, rcCounter.ToRectangle(), smax);
                 }
-                else
+                else if (smax.Length > 0)
                 {
                     m_canvas.SetFont(smallFont);
                     // Here the last integer digit is drawn in the small font at the right, and the
