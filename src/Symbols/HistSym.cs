@@ -555,7 +555,7 @@ namespace GalveDex.Symbols
                     int jj;
                     for (jj = 0; jj < HistBuf.GetCount(); jj++)
                     {
-                        if (HistBuf.GetAt(jj).m_dtUTC < dtNew)
+                        if (HistBuf.GetAt(jj).m_dtUTC >= dtNew)
                             break;
                     }
                     if (0 < jj)
