@@ -435,6 +435,8 @@ namespace GalveDex.Symbols
 							// becomes 1300, 1530 becomes 1500.
 							altMin = (int)(altMin/100)*100;
 							altMax = (int)(altMax/100+0.5f)*100;
+							if(altMax <= altMin)
+								altMax = altMin + 100;
 							
 							// Negative because screen Y grows downward; y = y_delta + y_scale*alt
 							// puts altMin at y0.
