@@ -289,7 +289,7 @@ namespace GalveDex.XML.Structure.Base
             if (obj == null || this.GetType() != obj.GetType())
                 return false;
 
-            if (!obj.ToString().Equals(this.ToString()))
+            if (!String.Equals(obj.ToString(), this.ToString()))
                 return false;
 
             return true;
