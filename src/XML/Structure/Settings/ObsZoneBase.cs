@@ -96,7 +96,7 @@ namespace GalveDex.XML.Structure.Settings
             set
             {
                 // R2 is limited to r1 - 100, so raising both radii needs R1 raised first.
-                this.r2 = Math.Min(Math.Max(value, 0), this.r1 - 100);
+                this.r2 = Math.Max(Math.Min(value, this.r1 - 100), 0);
             }
         }
         [System.ComponentModel.DisplayName("Angle 2")]
