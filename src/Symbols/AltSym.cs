@@ -126,7 +126,7 @@ namespace GalveDex.Symbols
 					return 46;
 				case AltTapeBlock.None:
 				default:
-					return -16384;	
+					return Globals.NODATA;	
 			}
 		}
 

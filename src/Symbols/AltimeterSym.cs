@@ -134,7 +134,7 @@ namespace GalveDex.Symbols {
 			m_canvas.ExtTextOut(ptCenter.X + (int)Math.Round(dCos * radius * 0.8), ptCenter.Y - (int)Math.Round(dSin * radius * 0.8), false, r.ToRectangle(), "ft");
 
 			// height pointers
-			float fAlt = (m_fAlt == -16384f ? 0f : m_fAlt);
+			float fAlt = (m_fAlt == Core.Globals.NODATA ? 0f : m_fAlt);
 			float th, tm, ts;
 			// The three factors keep a 100:10:1 ratio, so each pointer turns ten times slower than
 			// the next.

@@ -95,7 +95,7 @@ namespace GalveDex.Symbols {
 		
 		protected override void OnPaint(Graphics g) {
 			// With no heading nothing is drawn, not even the background.
-			if (m_dir == -16384f) return;
+			if (m_dir == Core.Globals.NODATA) return;
 
 			// [m_dir] = radians
 			float dir = (float)(m_dir * 180d/Math.PI);

@@ -249,7 +249,7 @@ namespace GalveDex.Symbols
             // it centres on the requested value m_dPointerValue.
             if (this.m_bCenterCurPtr)
             {
-                if (curVal != -16384)
+                if (curVal != Globals.NODATA)
                 {
                     lower = (int)System.Math.Floor(curVal);
 
@@ -269,7 +269,7 @@ namespace GalveDex.Symbols
                 }
                 else
                 {
-                    rPointerValue = -16384;
+                    rPointerValue = Globals.NODATA;
                 }
             }
             else
@@ -279,7 +279,7 @@ namespace GalveDex.Symbols
 
             // -16384 marks a missing value. In that case a red cross is drawn instead of the tape,
             // and the pen is put back afterwards.
-            if (rPointerValue == -16384 || strTicks == null || values == null)
+            if (rPointerValue == Globals.NODATA || strTicks == null || values == null)
             {
                 m_canvas.Rectangle(Bounds);
                 m_canvas.SetPenColor(Core.Globals.COLOR_RED);
@@ -321,7 +321,7 @@ namespace GalveDex.Symbols
                                 break;
 
                             double val = values[i];
-                            if ((val != -16384) && ((val * 1f) > xMax))
+                            if ((val != Globals.NODATA) && ((val * 1f) > xMax))
                                     xMax = (double)val;
                         }
 
@@ -340,7 +340,7 @@ namespace GalveDex.Symbols
                         multiplier = -Bounds.Height / this.m_dRange;
                         offset = (Bounds.Top + Bounds.Bottom) >> 1;
 
-                        if (rPointerValue != -16384)
+                        if (rPointerValue != Globals.NODATA)
                             offset -= multiplier * rPointerValue;
                     }
 
@@ -405,7 +405,7 @@ namespace GalveDex.Symbols
                     m_canvas.SetBrushColor(Globals.COLOR_TRANSPARENT);
                     m_canvas.Rectangle(Bounds);
 
-                    if (curVal != -16384)
+                    if (curVal != Globals.NODATA)
                     {
                         lower = (int)System.Math.Floor(curVal);
 
@@ -462,7 +462,7 @@ namespace GalveDex.Symbols
                         }
                     }
 
-                    if (this.ShowPointer && (m_dPointerValue != -16384))
+                    if (this.ShowPointer && (m_dPointerValue != Globals.NODATA))
                     {
                         Core.CRect rPointer = new Core.CRect(Bounds);
                         // The requested bar begins half a width past the value's pixel, unlike the
@@ -516,7 +516,7 @@ namespace GalveDex.Symbols
                                 break;
 
                             double val = values[i];
-                            if ((val != -16384) && ((val * 1f) > xMax))
+                            if ((val != Globals.NODATA) && ((val * 1f) > xMax))
                                 xMax = (double)val;
                         }
 
@@ -531,7 +531,7 @@ namespace GalveDex.Symbols
                         multiplier = (float)Bounds.Width / m_dRange;
                         offset = (Bounds.Left + Bounds.Right) >> 1;
 
-                        if (rPointerValue != -16384)
+                        if (rPointerValue != Globals.NODATA)
                             offset -= multiplier * rPointerValue;
                     }
 
@@ -586,7 +586,7 @@ namespace GalveDex.Symbols
                     m_canvas.Rectangle(Bounds);
 
 
-                    if (curVal != -16384)
+                    if (curVal != Globals.NODATA)
                     {
                         lower = (int)System.Math.Floor(curVal);
 
@@ -638,7 +638,7 @@ namespace GalveDex.Symbols
                         }
                     }
 
-                    if (this.ShowPointer && (m_dPointerValue != -16384))
+                    if (this.ShowPointer && (m_dPointerValue != Globals.NODATA))
                     {
                         Core.CRect rPointer = new Core.CRect(Bounds);
                         int x = (int)System.Math.Round(offset + multiplier * m_dPointerValue + m_iPointerWidth * 0.5);

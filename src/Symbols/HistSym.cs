@@ -30,7 +30,7 @@ namespace GalveDex.Symbols
             string s;
 
             // -16384 marks an unset time and prints as dashes.
-            if (dt == -16384)
+            if (dt == Globals.NODATA)
                 if (bSec)
                     s = "--:--:--";
                 else
@@ -340,7 +340,7 @@ namespace GalveDex.Symbols
             base(parentPage, false, 0, 0, 200, 80)
         {
             // -16384 marks the graph as not yet computed, so the first paint builds the cache.
-            m_xpp = -16384;
+            m_xpp = Globals.NODATA;
             m_bRealtime = true;
             m_clrGradientStartColor = Color.FromArgb(65, 136, 210);
             m_clrGradientEndColor = Color.FromArgb(182, 199, 213);
@@ -432,7 +432,7 @@ namespace GalveDex.Symbols
         {
             // Recompute when nothing has been computed yet (m_xpp still -16384), when a property
             // change dropped the cache, or when the size no longer matches.
-            if (m_xpp == -16384 || m_image == null || m_image.Width != Bounds.Width || m_image.Height != Bounds.Height)
+            if (m_xpp == Globals.NODATA || m_image == null || m_image.Width != Bounds.Width || m_image.Height != Bounds.Height)
             {
                 CalculateInt();
             }
@@ -492,7 +492,7 @@ namespace GalveDex.Symbols
             // Nothing is drawn without two fixes, a peak air altitude of at least 1, and set
             // times, and m_image is left as it was. If no earlier pass succeeded, m_xpp stays
             // -16384 and the next paint tries again.
-            if (iMax < 2 || HistBuf.m_maxFix.m_dAirAlt < 1 || dtMin == -16384 || dtMax == -16384)
+            if (iMax < 2 || HistBuf.m_maxFix.m_dAirAlt < 1 || dtMin == Globals.NODATA || dtMax == Globals.NODATA)
                 return;
             int xGraphWidth = Bounds.Width;
             int yGraphHeight = Bounds.Height;

@@ -59,17 +59,17 @@ namespace GalveDex.Symbols
         /// </summary>
         private void Init()
         {
-            m_dBrg1 = -16384;
-            m_dBrg2 = -16384;
-            m_dHdg = -16384;
+            m_dBrg1 = Globals.NODATA;
+            m_dBrg2 = Globals.NODATA;
+            m_dHdg = Globals.NODATA;
             m_dMapDir = 0;
-            m_dLateralDev = -16384;
+            m_dLateralDev = Globals.NODATA;
             m_bToHdg = true;
             m_bDetachedMode = false;
             m_bOnlyCompass = true;
             // -16384 marks the reference point as unset. OnPaint tests X against it and falls back
             // to the centre of Bounds.
-            m_xyRef = new Point(-16384, -16384);
+            m_xyRef = new Point(Globals.NODATA, Globals.NODATA);
             m_gliderPts = null;
             m_gliderPtCount = -1;
 
@@ -152,7 +152,7 @@ namespace GalveDex.Symbols
             Point[] pts = new Point[10];
             // When detached, or not yet aligned to a plane, the rose centres on Bounds. Otherwise
             // it centres on the plane's North point, which may lie away from the middle.
-            if (m_bDetachedMode || m_xyRef.X == -16384)
+            if (m_bDetachedMode || m_xyRef.X == Globals.NODATA)
 			{
                 cx = (rectPage.Left + rectPage.Right) >> 1;
                 cy = (rectPage.Top + rectPage.Bottom) >> 1;

@@ -255,7 +255,7 @@ namespace GalveDex.Symbols
 			}
 
 			// PaintBlock returns for None before it uses this value.
-			return -16384;
+			return Globals.NODATA;
 		}
 
 		public override void ReadXml( System.Xml.XmlReader reader )

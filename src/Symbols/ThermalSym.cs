@@ -71,18 +71,18 @@ namespace GalveDex.Symbols
 						Thermal pt = new Thermal();
 
 						// -16384 marks an unset value; readers compare against it exactly.
-						pt.m_AltIn = -16384;
-						pt.m_AltOut = -16384;
-						pt.m_TimeIn = -16384;
-						pt.m_TimeOut = -16384;
-						pt.m_vario = -16384;
+						pt.m_AltIn = Globals.NODATA;
+						pt.m_AltOut = Globals.NODATA;
+						pt.m_TimeIn = Globals.NODATA;
+						pt.m_TimeOut = Globals.NODATA;
+						pt.m_vario = Globals.NODATA;
 
 						for(int j = 0; j < N_BANDS; j++)
 						{
 							pt.m_BandTime[j] = 0;
 						}
 
-						pt.m_BandHgt = -16384;
+						pt.m_BandHgt = Globals.NODATA;
 
 						m_data[i] = pt;
 					}
@@ -201,7 +201,7 @@ namespace GalveDex.Symbols
 						pt = GetAt(i);
 						if(pt != null)
 						{
-							if(pt.m_AltOut != -16384 && pt.m_AltIn != -16384)
+							if(pt.m_AltOut != Globals.NODATA && pt.m_AltIn != Globals.NODATA)
 								hdiff += pt.m_AltOut - pt.m_AltIn;
 							tdiff += pt.m_TimeOut - pt.m_TimeIn;
 						}
@@ -210,7 +210,7 @@ namespace GalveDex.Symbols
 					if (tdiff != 0) 
 						return hdiff/(tdiff*86400);
 		
-					return -16384;
+					return Globals.NODATA;
 				}
 
 			}
@@ -341,8 +341,8 @@ namespace GalveDex.Symbols
 				int nSmaller = (int)(Device.GUI_TEXT_BTNSIZE * 1.0f);
 				int nSmallest= (int)(Device.GUI_TEXT_SIZE * 1.0f);
 		
-				float altMin = -16384; // min altitude
-				float altMax = -16384; // max altitude
+				float altMin = Globals.NODATA; // min altitude
+				float altMax = Globals.NODATA; // max altitude
 				int nIndex = 0;
 				bool bDrawn = false;
 				
@@ -397,13 +397,13 @@ namespace GalveDex.Symbols
 						// Only the newest four thermals are used, stopping at the first unset one.
 						while((pt = Thermals.GetAt(nIndex)) != null && nIndex < 4)
 						{
-							if(pt.m_AltIn == -16384)
+							if(pt.m_AltIn == Globals.NODATA)
 								break;
 
-							if(altMin == -16384 || pt.m_AltIn < altMin)
+							if(altMin == Globals.NODATA || pt.m_AltIn < altMin)
 								altMin = pt.m_AltIn;
 
-							if(altMax == -16384 || pt.m_AltOut > altMax)
+							if(altMax == Globals.NODATA || pt.m_AltOut > altMax)
 								altMax = pt.m_AltOut;
 
 							nIndex++;
@@ -411,7 +411,7 @@ namespace GalveDex.Symbols
 					#endregion
 
 					// At least 1 m of range keeps y_scale finite.
-					if(nIndex != 0 && altMin != -16384 && altMax != -16384 && altMax - altMin >= 1)
+					if(nIndex != 0 && altMin != Globals.NODATA && altMax != Globals.NODATA && altMax - altMin >= 1)
 					{
 						#region "Size and Scale"
 							CRect rectGraph = new CRect(rect.ToRectangle());
@@ -462,7 +462,7 @@ namespace GalveDex.Symbols
 							// These intervals are in altimeter units and represent pixel area
 							int[] ih = {1000, 500, 200, 100, 50};
 							
-							alt = -16384;
+							alt = Globals.NODATA;
 
 							for(i = 0; i < ih.Length; i++)
 							{
@@ -482,7 +482,7 @@ namespace GalveDex.Symbols
 								}
 							}
 
-							if(alt == -16384)
+							if(alt == Globals.NODATA)
 								alt = altMin;
 
 							// Pixel offset of the first grid line from y0, negative meaning

@@ -53,7 +53,7 @@ namespace GalveDex.Symbols
             m_iMarkWidth						= 2;
             m_bCenterMarker						= false;
             
-            m_fMarkVal							= -16384f;
+            m_fMarkVal							= Globals.NODATA;
             
             m_tape.EndCap						= true;
             m_tape.StartCap						= true;
@@ -109,7 +109,7 @@ namespace GalveDex.Symbols
 			{
 				// With CenterMarker the span stays the same but is centered on Mark: -16..16 with
 				// Mark 4 gives -12..20.
-				if (this.m_bCenterMarker && this.mark != -16384f)
+				if (this.m_bCenterMarker && this.mark != Globals.NODATA)
 				{
 					float halfRange = (m_iMaxVal - m_iMinVal) * 0.5f;
 					fMinV = this.mark - halfRange;
@@ -155,7 +155,7 @@ namespace GalveDex.Symbols
 								   pixelsPerTick);
 			
             // draw tape marker
-			if (mark != -16384f && mark >= fMinV && mark <= fMaxV)
+			if (mark != Globals.NODATA && mark >= fMinV && mark <= fMaxV)
 			{
 				int Y			= rcDiagram.Top + (int) Functions.TranslateRange(mark, fMaxV, fMinV, tapeInfo.y0, tapeInfo.y1);
 				// The line extends half the tape width on either side of x, so it spans the whole

@@ -55,7 +55,7 @@ namespace GalveDex.Symbols
             m_iMarkWidth						= 2;
             m_bCenterMarker						= false;
             
-            m_fMarkVal							= -16384f;
+            m_fMarkVal							= Globals.NODATA;
             
             m_tape.EndCap						= true;
             m_tape.StartCap						= true;
@@ -124,7 +124,7 @@ namespace GalveDex.Symbols
 			{
 				// With CenterMarker the span stays MaxValue - MinValue but is centered on Mark:
 				// -14..14 with Mark 3 gives -11..17. Without a Mark the configured range is used.
-				if (this.m_bCenterMarker && this.mark != -16384f)
+				if (this.m_bCenterMarker && this.mark != Globals.NODATA)
 				{
 					float halfRange = (m_iMaxVal - m_iMinVal) * 0.5f;
 					fMinV = this.mark - halfRange;
@@ -177,7 +177,7 @@ namespace GalveDex.Symbols
 								   fSweepPerTick);
             
             // draw tape markers
-            if (this.m_fMarkVal != -16384f && m_fMarkVal >= fMinV && m_fMarkVal <= fMaxV)
+            if (this.m_fMarkVal != Globals.NODATA && m_fMarkVal >= fMinV && m_fMarkVal <= fMaxV)
 			{
 				// Angles run clockwise from straight up. HalfAngle is -Angle / 2 with integer
 				// division, so 45 gives -22, and it marks the fMinV end. Subtracting 90 turns this
@@ -200,7 +200,7 @@ namespace GalveDex.Symbols
             string strBody = "";
 			// A Value of -16384 hides the pointer and crosses out the gauge. Otherwise the pointer
 			// angle uses Value clamped to the tape range, while the text shows it unclamped.
-			if (val != -16384f)
+			if (val != Globals.NODATA)
 			{
 				// prepare the pointer if needed to match size of tape
 				if (m_pointer.NeedsPrepare())

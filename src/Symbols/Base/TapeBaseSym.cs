@@ -24,7 +24,7 @@ namespace GalveDex.Symbols.Base
         protected double m_dRange = 30;
 	    protected double m_dTickMajor = 10;
 	    protected double m_dTickMinor = 5;
-	    protected double m_dRefValue = -16384;
+	    protected double m_dRefValue = INVALID_NEEDLE_VALUE;
 	    protected double m_dPointerValue = 10;
 	    protected double m_dBugValue = 100;
 	    protected double m_dBug2Value = 200;
@@ -146,7 +146,7 @@ namespace GalveDex.Symbols.Base
             m_dTickMajor = 0;
             m_dTickMinor = 0;
             // -16384 marks "no value" for the reference, pointer and both bugs.
-            m_dRefValue = -16384;
+            m_dRefValue = INVALID_NEEDLE_VALUE;
             m_dPointerValue = 0;
             m_dBugValue = 0;
             m_dBug2Value = 0;
@@ -243,8 +243,8 @@ namespace GalveDex.Symbols.Base
             m_iTrendWidth = m_canvas.GetTextExtent("-").Width / 2;
 
             //	Determine ARC reference
-            double reffff = ((m_dRefValue == -16384) ? m_dPointerValue : m_dRefValue);
-            if (reffff != -16384)
+            double reffff = ((m_dRefValue == INVALID_NEEDLE_VALUE) ? m_dPointerValue : m_dRefValue);
+            if (reffff != INVALID_NEEDLE_VALUE)
                 m_dRef -= m_dTrans * reffff;
 
             if (m_bRoundCorners)
@@ -501,7 +501,7 @@ namespace GalveDex.Symbols.Base
                 m_canvas.SetTextFlags(m_counterFont.FontFlags);
                 m_canvas.SetFont(new Font(LXFontLoader.pfc.Families[0], m_counterFont.fontSize, GraphicsUnit.Pixel));
 
-                if (m_dPointerValue != -16384)
+                if (m_dPointerValue != INVALID_NEEDLE_VALUE)
                 {
                     string stringvar;
                     if (m_eValueType == eValueType.evt1Decimal)
@@ -775,7 +775,7 @@ namespace GalveDex.Symbols.Base
             m_canvas.SetTextFlags(nSvTextFlags);
 
             //  Set Bug value
-            if (m_dBugValue != -16384)
+            if (m_dBugValue != INVALID_NEEDLE_VALUE)
             {
                 Point[] pntArrow = new Point[7];
                 //  Set up pen style and colour
@@ -819,7 +819,7 @@ namespace GalveDex.Symbols.Base
             }
 
             //	Paint second Bug (Target)
-            if (m_dBug2Value != -16384)
+            if (m_dBug2Value != INVALID_NEEDLE_VALUE)
             {
                 m_canvas.SetSDLClipRectangle(rect.ToRectangle());
                 int val = (int)Math.Round(m_dTrans * m_dBug2Value + m_dRef);

@@ -129,7 +129,7 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
 				// GetFormat returns.
 				if (value is string)
 				{
-					ui.Init((string)value, null, allowEmpty, eRangeFlag.None, -16384f, -16384f);
+					ui.Init((string)value, null, allowEmpty, eRangeFlag.None, Core.Globals.NODATA, Core.Globals.NODATA);
 					edSvc.DropDownControl(ui);
 					value = ui.GetFormat();
 				}

@@ -22,9 +22,9 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
     /// -16384 marks a bound as unset. MinTape, MaxTape and PrepareDrawTape compare against this
     /// exact value, so it cannot serve as a real bound.
     /// </summary>
-    private float fMinBound = -16384f;
+    private float fMinBound = Core.Globals.NODATA;
     private float fMaxRange = 0.0f;
-    private float fMaxBound = -16384f;
+    private float fMaxBound = Core.Globals.NODATA;
     private string unit = "";
 
     public RangesFormat()
@@ -61,7 +61,7 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
       {
         // A set bound can only widen the tape: bands 0..100 with MinBound -20 give MinTape -20,
         // but with MinBound 10 still give 0.
-        return fMinBound == -16384f ? fMinRange : Math.Min(fMinBound, fMinRange);
+        return fMinBound == Core.Globals.NODATA ? fMinRange : Math.Min(fMinBound, fMinRange);
       }
     }
 
@@ -69,7 +69,7 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
     {
       get
       {
-        return fMaxBound == -16384f ? fMaxRange : Math.Max(fMaxBound, fMaxRange);
+        return fMaxBound == Core.Globals.NODATA ? fMaxRange : Math.Max(fMaxBound, fMaxRange);
       }
     }
 
@@ -449,8 +449,8 @@ namespace GalveDex.GUI.Editors.RangeFormatEditor
       for (int i = 0, sz = src.GetSize(); i < sz; ++i)
       {
         FilledRange v = src.GetAt(i);
-        if (src.MinBound != -16384f && v.min < src.MinBound) v.min = src.MinBound;
-        if (src.MaxBound != -16384f && src.MaxBound < v.max) v.max = src.MaxBound;
+        if (src.MinBound != Core.Globals.NODATA && v.min < src.MinBound) v.min = src.MinBound;
+        if (src.MaxBound != Core.Globals.NODATA && src.MaxBound < v.max) v.max = src.MaxBound;
         if (v.min <= v.max)
         {
           // Only colors that are not fully opaque go through CCanvas.ColorPaintOver with the

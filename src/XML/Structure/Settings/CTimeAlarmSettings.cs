@@ -46,8 +46,8 @@ namespace GalveDex.XML.Structure.Settings
 			Name = "";
 			period = 0;
 			// -16384 marks an unset hour or minute and is shown as "--".
-			iHours = -16384;
-			iMinutes = -16384;
+			iHours = Core.Globals.NODATA;
+			iMinutes = Core.Globals.NODATA;
 		}
 
 		/// <summary>Operation mode</summary>
@@ -113,8 +113,8 @@ namespace GalveDex.XML.Structure.Settings
 
 				if (String.IsNullOrEmpty(p))
 				{
-					iHours = -16384;
-					iMinutes = -16384;
+					iHours = Core.Globals.NODATA;
+					iMinutes = Core.Globals.NODATA;
 				}
 				else
 				{
@@ -125,21 +125,21 @@ namespace GalveDex.XML.Structure.Settings
 
 					if (hmArray.Length >= 1)
 					{
-						result = -16384;
+						result = Core.Globals.NODATA;
 						if (int.TryParse(hmArray[0], out result))
 							iHours = Math.Min(Math.Max(0, result), 23);
 						else
-							iHours = -16384;
+							iHours = Core.Globals.NODATA;
 
 					}
 					// With only an hour given, the minute keeps its previous value.
 					if (hmArray.Length >= 2)
 					{
-						result = -16384;
+						result = Core.Globals.NODATA;
 						if (int.TryParse(hmArray[1], out result))
 							iMinutes = Math.Min(Math.Max(0, result), 59);
 						else
-							iMinutes = -16384;
+							iMinutes = Core.Globals.NODATA;
 					}
 				}
 			}

@@ -151,7 +151,7 @@ namespace GalveDex.XML.Structure.Settings
 			set{
 				// Values of 5 or less become -16384, which the positive checks below treat as
 				// unset. Other values are capped at 60.
-				if (value <= 5.0f) polar.MinLoad = -16384f;
+				if (value <= 5.0f) polar.MinLoad = Globals.NODATA;
 				else polar.MinLoad = Math.Min(value, 60.0f);
 
 				// Wing area takes priority: 10.5 m2 at 35 kg/m2 gives 368 kg, since 367.5 rounds
@@ -351,9 +351,9 @@ namespace GalveDex.XML.Structure.Settings
 			this.MinLoad = 30;
 			// Set after MinLoad, so any weight derived from MinLoad and the wing area is cleared
 			// again. The clamp stores these three weights as 0.
-			this.MinWeight = -16384;
-			this.MaxWeight = -16384;
-			this.EmptyWeight = -16384;
+			this.MinWeight = Globals.NODATA;
+			this.MaxWeight = Globals.NODATA;
+			this.EmptyWeight = Globals.NODATA;
 		}
        
         public override bool Load(XPathNavigator nav) {

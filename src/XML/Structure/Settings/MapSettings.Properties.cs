@@ -1338,7 +1338,7 @@ namespace GalveDex.XML.Structure.Settings
 			get { return airspaceMaxAlt; }
 			// -16384 is kept as it is. Every other value is raised to at least 600, so 300 becomes
 			// 600 and 5000 stays 5000.
-			set { airspaceMaxAlt = value == -16384d ? value: Math.Max(value, 600); }
+			set { airspaceMaxAlt = value == Globals.NODATA ? value: Math.Max(value, 600); }
 		}
 		#endregion
 

@@ -154,7 +154,7 @@ namespace GalveDex.XML.Structure.Settings
             this.lineOnly = false;
             this.isAat = false;
             this.isAutoNext = true;
-            this.elev = -16384;
+            this.elev = Core.Globals.NODATA;
             this.r1 = 10;
             this.r2 = 0;
             this.a1 = Math.PI;

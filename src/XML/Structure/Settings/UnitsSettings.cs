@@ -241,7 +241,7 @@ namespace GalveDex.XML.Structure.Settings
         public override void Init()
         {
             this.UTCOffset = 0;
-            this.MagVar = -16384;
+            this.MagVar = Globals.NODATA;
             this._UseMagVar = false;
             this.LoLaFormat = UnitsLoLa.DDMMmmm;
             this.Ballast = UnitsBalast.Overload;
