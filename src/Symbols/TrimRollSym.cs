@@ -182,9 +182,9 @@ namespace GalveDex.Symbols
 				// Angles run clockwise from straight up. HalfAngle is -Angle / 2 with integer
 				// division, so 45 gives -22, and it marks the fMinV end. Subtracting 90 turns this
 				// into a screen angle for cos/sin, and the factor converts degrees to radians.
-				double Degrees = (HalfAngle + (this.m_fMarkVal - fMinV) * fSweepPerTick - 90) * 0.017453292519943295;
-                double sinA = Math.Sin(Degrees);
-                double cosA = Math.Cos(Degrees);
+				double Radians = (HalfAngle + (this.m_fMarkVal - fMinV) * fSweepPerTick - 90) * GUI.Drawing.CCanvas.DEG2RAD;
+                double sinA = Math.Sin(Radians);
+                double cosA = Math.Cos(Radians);
                 m_canvas.SetPenWidth(m_iMarkWidth);
                 m_canvas.SetPenColor(Globals.COLOR_GREEN);
                 int r = tapeInfo.r;

@@ -1630,8 +1630,8 @@ namespace GalveDex.XML.Structure.Settings
 		[Category("Thermal mode"), DisplayName("Switch angle")]
 		public int ThermalAngle
 		{
-			get { return (int)Math.Round(57.2957795130823 * thermalAngle); }
-			set { thermalAngle = (float)(0.0174532925199433 * Math.Min(Math.Max(10, value), 270)); }
+			get { return (int)Math.Round(CCanvas.RAD2DEG * thermalAngle); }
+			set { thermalAngle = (float)(CCanvas.DEG2RAD * Math.Min(Math.Max(10, value), 270)); }
 		}
 		[DisplayName("Method"), Category("Thermal mode")]
 		public eThermalMode ThermalMode

@@ -433,14 +433,14 @@ namespace GalveDex.XML.Structure.Settings
 						return 0.032808399;
                     case AltWarnUnit.FTMSL: // convert to m MSL
                     case AltWarnUnit.FTAGL: // convert to m AGL
-						return 3.2808399;
+						return M2FT;
                     case AltWarnUnit.MMSL:
                     case AltWarnUnit.MAGL:
 						return 1;
 					default:
 						// An iUnit value outside the enum falls back to the application's default
 						// altitude unit.
-						return DefaultUnits.Altitude == CustomAltitudeUnits.Ft ? 3.2808399 : 1;
+						return DefaultUnits.Altitude == CustomAltitudeUnits.Ft ? M2FT : 1;
 				}
 			}
 		}
