@@ -329,7 +329,7 @@ namespace GalveDex.Symbols
 			{
 				// Clamped to 5..50. The pointer is prepared from the tape width, so it is
 				// refreshed.
-				m_tape.Width							= (ushort) System.Math.Min(System.Math.Max((int) 5, value), (int) 50);
+				m_tape.Width							= (ushort) System.Math.Min(System.Math.Max(5, value), 50);
 				m_pointer.Refresh();
 				Invalidate();
 			}
@@ -342,7 +342,7 @@ namespace GalveDex.Symbols
 			set
 			{
 				// Clamped to 1..10.
-				m_iMarkWidth							= (int) System.Math.Min(System.Math.Max((int) 1, value), (int) 10);
+				m_iMarkWidth							= System.Math.Min(System.Math.Max(1, value), 10);
 				Invalidate();
 			}
 		} // END MarkerWidth

@@ -389,7 +389,7 @@ namespace GalveDex.Symbols
 			{
 				// Clamped to 30..180 degrees. The pointer and tape geometry both depend on the
 				// angle, so both are reset.
-				this.m_iAngle							= System.Math.Min(System.Math.Max((int) 30, value), (int) 180);
+				this.m_iAngle							= System.Math.Min(System.Math.Max(30, value), 180);
 				m_pointer.Refresh();
 				m_tape.ForceRedraw();
 				Invalidate();
@@ -404,7 +404,7 @@ namespace GalveDex.Symbols
 			{
 				// Clamped to 5..50. The pointer is sized from the radius inside the tape, so it is
 				// refreshed as well.
-				m_tape.Width							= (ushort) System.Math.Min(System.Math.Max((int) 5, value), (int) 50);
+				m_tape.Width							= (ushort) System.Math.Min(System.Math.Max(5, value), 50);
 				m_pointer.Refresh();
 				Invalidate();
 			}
@@ -417,7 +417,7 @@ namespace GalveDex.Symbols
 			set
 			{
 				// Clamped to 1..10.
-				m_iMarkWidth							= (int) System.Math.Min(System.Math.Max((int) 1, value), (int) 10);
+				m_iMarkWidth							= System.Math.Min(System.Math.Max(1, value), 10);
 				Invalidate();
 			}
 		} // END MarkerWidth

@@ -209,9 +209,9 @@ namespace GalveDex.Symbols
 		/// </summary>
 		public enum eWindDisplay
 		{
-			Arrow = (int)0,
-			All = (int)1,
-			Thermal = (int)2,
+			Arrow = 0,
+			All = 1,
+			Thermal = 2,
 		}
 		#endregion	
 

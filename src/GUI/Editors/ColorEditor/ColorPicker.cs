@@ -43,7 +43,7 @@ namespace GalveDex.GUI.Editors.ColorEditor
                 m_B.Invalidate();
                 m_G.Invalidate();
                 // Alpha 0..255 is shown as a percent; for example, 128 / 2.55 = 50.2 rounds to 50.
-                tA.Text = ((int)Math.Round((double)value.A / 2.55)).ToString();
+                tA.Text = ((int)Math.Round(value.A / 2.55)).ToString();
                 // The "%" is left off while the box has focus so it does not get in the way of
                 // typing.
                 if (!tA.Focused && !tA.Text.Contains("%")) tA.Text += "%";
@@ -175,7 +175,7 @@ namespace GalveDex.GUI.Editors.ColorEditor
             // A percent that the slider already shows leaves it alone, so an alpha between percent
             // steps, such as 128, is kept. Invalid input puts back the current opacity as a
             // percent, using integer division: 128 * 100 / 255 = 50.
-            if (val >= 0) { if (val != (int)Math.Round((double)m_A.Value / 2.55)) m_A.Value = (int)Math.Round(val * 2.55); } else tA.Text = (m_A.Value * 100 / 255).ToString();
+            if (val >= 0) { if (val != (int)Math.Round(m_A.Value / 2.55)) m_A.Value = (int)Math.Round(val * 2.55); } else tA.Text = (m_A.Value * 100 / 255).ToString();
         }
 
         private void tA_Leave(object sender, EventArgs e)
