@@ -114,14 +114,14 @@ namespace GalveDex.Symbols
 
 		private void DrawVarioCircles(CCanvas dc)
 		{
-			int i, ix, iy, iz, izz, izzz, izzzz, izzzzz, izzzzzz, izzzzzzz, z;
+			int i, ix, iy, iz, radius, dotRadius1, dotRadius2, dotRadius3, dotRadius4, dotRadius5, z;
 			CRect r = new CRect();
 			Point pt = Point.Empty;
 			// Get the color and state of our dc
-			pt.X = (int)(this.Bounds.Left + this.Bounds.Right) >> 1;	// center.X
-			pt.Y = (int)(this.Bounds.Top + this.Bounds.Bottom) >> 1;	// center.Y
+			pt.X = (this.Bounds.Left + this.Bounds.Right) >> 1;	// center.X
+			pt.Y = (this.Bounds.Top + this.Bounds.Bottom) >> 1;	// center.Y
 			// Circle radius is half the symbol height.
-			izz = this.Bounds.Height >> 1;
+			radius = this.Bounds.Height >> 1;
 			double lim0 = 0.1 * 7.0;
 			double lim2 = 0.2 * 7.0;
 			double lim4 = 0.3 * 7.0;
@@ -129,11 +129,11 @@ namespace GalveDex.Symbols
 
 			// Dot radii are 6% to 18% of the radius, with minimums of 1 to 5 px so sizes still
 			// grow on small symbols. Example: radius 50 gives 3, 4, 6, 7, 9.
-			izzz = Math.Max((int)(0.06f * izz), 1);
-			izzzz = Math.Max((int)(0.09f * izz), 2);
-			izzzzz = Math.Max((int)(0.12f * izz), 3);
-			izzzzzz = Math.Max((int)(0.15f * izz), 4);
-			izzzzzzz = Math.Max((int)(0.18f * izz), 5);
+			dotRadius1 = Math.Max((int)(0.06f * radius), 1);
+			dotRadius2 = Math.Max((int)(0.09f * radius), 2);
+			dotRadius3 = Math.Max((int)(0.12f * radius), 3);
+			dotRadius4 = Math.Max((int)(0.15f * radius), 4);
+			dotRadius5 = Math.Max((int)(0.18f * radius), 5);
 
 			Color curBrushColor = dc.GetBrushColor();
 			Color curPenColor = dc.GetPenColor();
@@ -143,37 +143,37 @@ namespace GalveDex.Symbols
 			// 36 dots, one every 10 degrees; screen Y grows downward, so angles run clockwise.
 			for (i = 0; i < 360; i += 10)
 			{
-				ix = (int)((int)pt.X + (int)(izz) * Math.Cos((double)i / 180.0 * Math.PI));
-				iy = (int)((int)pt.Y + (int)(izz) * Math.Sin((double)i / 180.0 * Math.PI));
+				ix = (int)(pt.X + radius * Math.Cos(i / 180.0 * Math.PI));
+				iy = (int)(pt.Y + radius * Math.Sin(i / 180.0 * Math.PI));
 
 				// Random factors 0 to 2 and 0 to 6 give a value from -6 to 6; anything below 0.7
 				// gets the smallest dot. The fixed seed repeats the same sequence each time.
 				double a = Math.Sin((double)i * rand.Next(3) / 180.0 * Math.PI) * rand.Next(7);
 				if (a < lim0)
-					z = izzz;
+					z = dotRadius1;
 				else if (a < lim2)
-					z = izzzz;
+					z = dotRadius2;
 				else if (a < lim4)
-					z = izzzzz;
+					z = dotRadius3;
 				else if (a < lim6)
-					z = izzzzzz;
+					z = dotRadius4;
 				else
-					z = izzzzzzz;
+					z = dotRadius5;
 
 				r.SetRect(ix - z, iy - z, ix + z, iy + z);
 				dc.SetBrushColor(Color.Red);
 				dc.Ellipse(r);
 			}
 			dc.SetPenColor(Color.Black);
-			MiniPlane(dc, (int)pt.X + izz + 6, (int)pt.Y);
-			MiniPlane(dc, (int)pt.X - izz - 3, (int)pt.Y);
+			MiniPlane(dc, pt.X + radius + 6, pt.Y);
+			MiniPlane(dc, pt.X - radius - 3, pt.Y);
 			// Restored before the mid-point dot, so that dot uses the caller's colours.
 			dc.SetBrushColor(curBrushColor);
 			dc.SetPenColor(curPenColor);
 
 			// The mid point on the circle for the average speed / drift
-			ix = (int)((int)pt.X + (int)(izz) * Math.Cos(m_dVario * 40.0 * Math.PI / 180.0));
-			iy = (int)((int)pt.Y + (int)(izz) * Math.Sin(m_dVario * 40.0 * Math.PI / 180.0));
+			ix = (int)(pt.X + radius * Math.Cos(m_dVario * 40.0 * Math.PI / 180.0));
+			iy = (int)(pt.Y + radius * Math.Sin(m_dVario * 40.0 * Math.PI / 180.0));
 
 			iz = Math.Max(1, Height / 40);
 			r.SetRect(ix - iz, iy - iz, ix + iz, iy + iz);

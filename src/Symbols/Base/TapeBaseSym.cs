@@ -243,9 +243,9 @@ namespace GalveDex.Symbols.Base
             m_iTrendWidth = m_canvas.GetTextExtent("-").Width / 2;
 
             //	Determine ARC reference
-            double reffff = ((m_dRefValue == INVALID_NEEDLE_VALUE) ? m_dPointerValue : m_dRefValue);
-            if (reffff != INVALID_NEEDLE_VALUE)
-                m_dRef -= m_dTrans * reffff;
+            double refValue = ((m_dRefValue == INVALID_NEEDLE_VALUE) ? m_dPointerValue : m_dRefValue);
+            if (refValue != INVALID_NEEDLE_VALUE)
+                m_dRef -= m_dTrans * refValue;
 
             if (m_bRoundCorners)
                 m_canvas.RoundRect(rcTape.ToRectangle(), TAPE_ROUND);
@@ -576,21 +576,21 @@ namespace GalveDex.Symbols.Base
                 nValX2 = m_bLeftAligned ? (rcTape.Right - 1 - TAPE_ROUND) : pntTriangle[0].X;
 
                 //	Draw value box
-                double fff = 0;
-                // Scale the pointer so the first decimal of fff is the rolling digit: tenths for
-                // evt1Decimal, units for evtIntegral, tens for evtIntegral10. For example,
-                // evtIntegral with 123.4 gives fff 12.34, spc 3.4 and ipc 3. The wheel then shows
-                // 4, 3 and 2, and the big digits show "12".
+                double scaledValue = 0;
+                // Scale the pointer so the first decimal of scaledValue is the rolling digit:
+                // tenths for evt1Decimal, units for evtIntegral, tens for evtIntegral10. For
+                // example, evtIntegral with 123.4 gives scaledValue 12.34, spc 3.4 and ipc 3. The
+                // wheel then shows 4, 3 and 2, and the big digits show "12".
                 switch (m_eValueType)
                 {
                     case eValueType.evt1Decimal:
-                        fff = m_dPointerValue;
+                        scaledValue = m_dPointerValue;
                         break;
                     case eValueType.evtIntegral:
-                        fff = m_dPointerValue / 10;
+                        scaledValue = m_dPointerValue / 10;
                         break;
                     case eValueType.evtIntegral10:
-                        fff = m_dPointerValue / 100;
+                        scaledValue = m_dPointerValue / 100;
                         break;
                 }
 
@@ -617,7 +617,7 @@ namespace GalveDex.Symbols.Base
 
                 //  Draw value box
                 smax = "";
-                double spc = (fff - (int)fff) * 10;
+                double spc = (scaledValue - (int)scaledValue) * 10;
                 int ipc = (int)Math.Round(spc);
                 // One roll step is three quarters of a large digit cell, and the window shows two
                 // steps (one above and one below the centre).
@@ -718,11 +718,10 @@ namespace GalveDex.Symbols.Base
 
                 // The '#' placeholders print no digit for a zero integer part.
                 if (m_eValueType == eValueType.evt1Decimal)
-                    smax = string.Format("{0:####}.", (int)fff);
+                    smax = string.Format("{0:####}.", (int)scaledValue);
                 else
-                    smax = string.Format("{0:####}", (int)fff);
+                    smax = string.Format("{0:####}", (int)scaledValue);
 
-                Size wtfextent = m_canvas.GetTextExtent("9999");
 
                 rcCounter.Left = m_bLeftAligned ? pntTriangle[0].X : (rcTape.Left + TAPE_ROUND);
                 rcCounter.Right = nValX2;

@@ -383,16 +383,16 @@ namespace GalveDex.XML.Structure.Settings
                         ReadFloatAttr(nav, "wingarea", ref polar.WingArea);
                         // Weights are saved with WriteDoubleAttr, so they are read as float and
                         // rounded to int. Each one is assigned only when its read reports success.
-                        float tmp2;
-                        tmp2 = 0;
-                        if (ReadFloatAttr(nav, "minwgt", ref tmp2))
-                            polar.MinWeight = (int) Math.Round(tmp2);
-                        tmp2 = 0;
-                        if (ReadFloatAttr(nav, "maxwgt", ref tmp2))
-                            polar.MaxWeight = (int)Math.Round(tmp2);
-                        tmp2 = 0;
-                        if (ReadFloatAttr(nav, "empty", ref tmp2))
-                            polar.EmptyWeight = (int)Math.Round(tmp2);
+                        float weight;
+                        weight = 0;
+                        if (ReadFloatAttr(nav, "minwgt", ref weight))
+                            polar.MinWeight = (int) Math.Round(weight);
+                        weight = 0;
+                        if (ReadFloatAttr(nav, "maxwgt", ref weight))
+                            polar.MaxWeight = (int)Math.Round(weight);
+                        weight = 0;
+                        if (ReadFloatAttr(nav, "empty", ref weight))
+                            polar.EmptyWeight = (int)Math.Round(weight);
                         break;
                     case "mc":
                         ReadDouble(nav.Value, ref this._mc);
