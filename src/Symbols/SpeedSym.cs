@@ -133,10 +133,9 @@ namespace GalveDex.Symbols
 			else
 				m_clrTextBrush = Globals.COLOR_BLACK;
 
-			/* Debug Testing */
+			// Bug values are set before every paint, so the preview always shows the same bugs.
 			m_dBugValue		= 161;
 			m_dBug2Value	= 122;
-			/* ============= */
 
 			base.OnPaint( g );
 		}
