@@ -411,8 +411,9 @@ namespace GalveDex.Symbols.Base
                         // those are drawn 0.9 times smaller. For example, 1500 becomes "1" and
                         // "500". Labels shorter than three characters are drawn whole in the
                         // smaller font.
-                        string st1 = temp.Length >= 3 ? temp.Substring(0, temp.Length - 3) : "";
-                        string st2 = temp.Length >= 3 ? temp.Substring(temp.Length - 3, 3) : temp;
+                        int split = Math.Max(temp.Length - 3, 0);
+                        string st1 = temp.Substring(0, split);
+                        string st2 = temp.Substring(split);
                         if (m_bLeftAligned)
                         {
                             int shift = m_canvas.GetTextExtent(st1).Width * 2 / 3;
