@@ -124,8 +124,8 @@ namespace GalveDex.Symbols
 
 			m_refNorth = new Point(Device.ScreenSize.Width / 2, Device.ScreenSize.Height / 2);
 			m_refTrack = new Point(Device.ScreenSize.Width / 2, Device.ScreenSize.Height / 2 + 30);
-			Location = new Point(m_refNorth.X - WidthHeight / 2, m_refNorth.Y - WidthHeight / 2);
 			m_editNorth = true;
+			Location = new Point(m_refNorth.X - WidthHeight / 2, m_refNorth.Y - WidthHeight / 2);
 		}
 
 		protected override void OnMove(EventArgs e)

@@ -93,6 +93,16 @@ namespace GalveDex.Tests
 		}
 
 		[Fact]
+		public void AddedPlaneSymbolKeepsItsTrackPointBelowNorth()
+		{
+			using (PageEditorForm form = new PageEditorForm(LoadPage(), false))
+			{
+				AddSymbol(form, "PlaneSym");
+				Assert.Contains("x0=\"320\" y0=\"240\" x1=\"320\" y1=\"270\"", Xml(form.Page));
+			}
+		}
+
+		[Fact]
 		public void DeleteRemovesTheSymbolAndClearsTheSelection()
 		{
 			using (PageEditorForm form = new PageEditorForm(LoadPage(), false))
