@@ -103,6 +103,25 @@ namespace GalveDex.Tests
 		}
 
 		[Fact]
+		public void SpeedTapeTrendBarGrowsWithTheTrendOverTheRange()
+		{
+			using (PageEditorForm form = new PageEditorForm(LoadPage(), false))
+			using (Bitmap bitmap = new Bitmap(640, 480))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				AddSymbol(form, "SpeedSym");
+				SpeedSym tape = (SpeedSym)Find<TPanel>(form, "tpanel").SelectedSymbols.Single();
+				tape.FontSize = 30;
+				tape.Paint(g);
+				// the preview trend of 15 over the range of 100 is 15% of the 200 px tape, 30 px
+				// less the bar's outline
+				int rows = Enumerable.Range(0, 480).Count(y => Enumerable.Range(0, 640).Any(x => bitmap.GetPixel(x, y).ToArgb() == Globals.COLOR_PINK.ToArgb()));
+				Assert.Equal(200, tape.Height);
+				Assert.InRange(rows, 28, 30);
+			}
+		}
+
+		[Fact]
 		public void DeleteRemovesTheSymbolAndClearsTheSelection()
 		{
 			using (PageEditorForm form = new PageEditorForm(LoadPage(), false))

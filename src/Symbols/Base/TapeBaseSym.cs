@@ -295,14 +295,14 @@ namespace GalveDex.Symbols.Base
                     rcPinkTrend.Right = rcPinkTrend.Left + m_iTrendWidth - 1;
                 }
 
-                // A positive trend always draws a fixed bar 30% of the tape height up from the
-                // centre. A negative one grows down by height * trend / range pixels, for example
-                // 200 * 3 / 30 = 20 px, and stops at the bottom edge.
+                // The bar grows from the centre by height * trend / range pixels, for example
+                // 200 * 3 / 30 = 20 px: up for a positive trend, stopping at the top edge, and down
+                // for a negative one, stopping at the bottom edge.
                 if (m_dTrendVector > 0)
                 {
                     // Addition binds tighter than >>, so this is the midpoint of top and bottom.
                     rcPinkTrend.Bottom = (rcTape.Top + rcTape.Bottom >> 1) + 1;
-                    rcPinkTrend.Top = Math.Max(rcTape.Top, rcPinkTrend.Bottom - 1 - (int)(rcTape.Height * 0.3f));
+                    rcPinkTrend.Top = Math.Max(rcTape.Top, rcPinkTrend.Bottom - 1 - (int)(rcTape.Height * m_dTrendVector / m_dRange));
                 }
                 else
                 {
