@@ -8,6 +8,7 @@ using GalveDex.Core;
 using GalveDex.Core.Enums;
 using GalveDex.Dialogs;
 using GalveDex.Dialogs.Items;
+using GalveDex.GUI;
 using Xunit;
 
 namespace GalveDex.Tests
@@ -155,6 +156,27 @@ namespace GalveDex.Tests
 			Drag(100, 85, 323, 235);
 
 			Assert.Equal(new CRect(240, 225, 440, 250), Item("lblAltitude").Box);
+		}
+
+		[Fact]
+		public void DeletedItemIsNoLongerSelected()
+		{
+			Mouse("OnMouseDown", 100, 85);
+			Mouse("OnMouseUp", 100, 85);
+			Timer confirm = new Timer { Interval = 200 };
+			confirm.Tick += (s, e) =>
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Confirm your action.");
+				if (box == null) return;
+				confirm.Dispose();
+				box.DialogResult = DialogResult.Yes;
+			};
+			confirm.Start();
+			Click("menuDelete");
+
+			Assert.Single(panel.EditedDialog.itemList);
+			ItemSelection selection = (ItemSelection)typeof(DialogEditorPanel).GetField("Selection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+			Assert.Null(selection.Item);
 		}
 
 		[Fact]

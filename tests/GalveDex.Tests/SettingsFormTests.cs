@@ -47,6 +47,7 @@ namespace GalveDex.Tests
 				Set(form, "MapSettings", "AirspaceMaxAlt", 3000d);
 				Set(form, "GliderSettings", "GliderType", PolarListConverter.FullList[2].GliderType);
 				Set(form, "UnitsSettings", "System", UnitSystem.Imperial);
+				Set(form, "GearWarningSettings", "GearWarnAlt", 350d);
 			}
 			string file = Path.GetTempFileName();
 			try
@@ -58,6 +59,8 @@ namespace GalveDex.Tests
 					Assert.Equal(Get(profile, "MapSettings", p), Get(opened, "MapSettings", p));
 				Assert.Equal(PolarListConverter.FullList[2].A, (float)Get(opened, "GliderSettings", "A"));
 				Assert.Equal(CustomAltitudeUnits.Ft, Get(opened, "UnitsSettings", "Altitude"));
+				Assert.Equal(350d, Get(opened, "GearWarningSettings", "GearWarnAlt"));
+				Assert.Equal(750000d, Get(opened, "OptimizationSettings", "FaiDist"));
 			}
 			finally
 			{
