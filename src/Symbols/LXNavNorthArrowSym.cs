@@ -190,9 +190,10 @@ namespace GalveDex.Symbols
 			}
 
 			// Draws the other position as a translucent copy, offset by the distance between the
-			// two points; ResetTransform clears every transform on g afterwards.
+			// two points; the state of g is saved before and restored afterwards.
 			if (m_refTrack != m_refNorth)
 			{
+				System.Drawing.Drawing2D.GraphicsState state = g.Save();
 				if (m_editNorth)
 					g.TranslateTransform(m_refTrack.X - m_refNorth.X, m_refTrack.Y - m_refNorth.Y);
 				else
@@ -206,7 +207,7 @@ namespace GalveDex.Symbols
 				m_canvas.SetPenColor(oldPenCol);
 				m_canvas.SetBrushColor(oldBrushCol);
 
-				g.ResetTransform();
+				g.Restore(state);
 			}
 		}
 

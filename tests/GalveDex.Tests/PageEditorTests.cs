@@ -102,6 +102,39 @@ namespace GalveDex.Tests
 			}
 		}
 
+		/// <summary>
+		/// The bounds of the speed tape's yellow band at 0,0, on the screen or drawn into a bitmap.
+		/// </summary>
+		private static Rectangle YellowBand(TPanel panel, bool screen)
+		{
+			using (Bitmap bitmap = new Bitmap(panel.Width, panel.Height))
+			{
+				if (screen)
+					using (Graphics g = Graphics.FromImage(bitmap))
+						g.CopyFromScreen(panel.PointToScreen(Point.Empty), Point.Empty, panel.Size);
+				else
+					panel.DrawToBitmap(bitmap, new Rectangle(Point.Empty, panel.Size));
+				Point[] band = (from x in Enumerable.Range(0, 100) from y in Enumerable.Range(0, 200)
+					where bitmap.GetPixel(x, y).ToArgb() == Color.Yellow.ToArgb() select new Point(x, y)).ToArray();
+				return Rectangle.FromLTRB(band.Min(p => p.X), band.Min(p => p.Y), band.Max(p => p.X), band.Max(p => p.Y));
+			}
+		}
+
+		[Fact]
+		public void PlaneSymbolsTrackCopyLeavesTheNextSymbolInPlaceOnTheScreen()
+		{
+			using (PageEditorForm form = new PageEditorForm(LoadPage(), false))
+			{
+				form.Show();
+				AddSymbol(form, "PlaneSym");
+				AddSymbol(form, "SpeedSym");
+				TPanel panel = Find<TPanel>(form, "tpanel");
+				panel.Refresh();
+				Application.DoEvents();
+				Assert.Equal(YellowBand(panel, false), YellowBand(panel, true));
+			}
+		}
+
 		[Fact]
 		public void SpeedTapeTrendBarGrowsWithTheTrendOverTheRange()
 		{
