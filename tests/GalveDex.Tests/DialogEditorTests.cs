@@ -163,15 +163,7 @@ namespace GalveDex.Tests
 		{
 			Mouse("OnMouseDown", 100, 85);
 			Mouse("OnMouseUp", 100, 85);
-			Timer confirm = new Timer { Interval = 200 };
-			confirm.Tick += (s, e) =>
-			{
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Confirm your action.");
-				if (box == null) return;
-				confirm.Dispose();
-				box.DialogResult = DialogResult.Yes;
-			};
-			confirm.Start();
+			ModalDialogs.WhenShown<Form>(box => box.DialogResult = DialogResult.Yes, "Confirm your action.");
 			Click("menuDelete");
 
 			Assert.Single(panel.EditedDialog.itemList);
